@@ -60,7 +60,7 @@ namespace SQUARE_SPIRAL
             output.Text = output.Text + "Trajectory Length = " + Math.Round(D) + " m\n\n";
             output.Text = output.Text + "Simulation Time = " + Math.Round(stop) + " sec\n";
 
-            Simulation_Duration.Text = stop.ToString();
+            Simulation_Duration.Text = Math.Round(stop).ToString();
 
             using (StreamWriter strwriter = new StreamWriter(new FileStream(".\\SQUARE_SPIRAL\\Results.xls", FileMode.Create), Encoding.UTF8))
             {
