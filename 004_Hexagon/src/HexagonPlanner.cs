@@ -88,7 +88,7 @@ namespace Hexagon
 				using StreamWriter streamWriter4 = new StreamWriter(stream4, Encoding.UTF8);
 				streamWriter4.WriteLine(draw);
 			}
-			op = x + ", " + y + "\n";
+			op = Math.Round(x) + ", " + Math.Round(y) + "\n";
 			progress.Maximum = n;
 			progress.Value = 0;
 			progress.Step = 1;
