@@ -1,0 +1,35 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+// The jobs share the trajectory and scenario folders in the working directory.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Simulator.Tests
+{
+	/// <summary>
+	/// Drives network.Form1 as a user does: fills the fields, picks a trajectory and clicks.
+	/// </summary>
+	static class Driver
+	{
+		public static network.Form1 Generate(int trajectory, int nsensors, int aspeed, int NHR, int Resolution, int curve_level)
+		{
+			var form = new network.Form1();
+			form.Show();
+			form.nsensors.Text = nsensors.ToString();
+			form.aspeed.Text = aspeed.ToString();
+			form.NHR.Text = NHR.ToString();
+			form.Resolution.Text = Resolution.ToString();
+			form.curve_level.Text = curve_level.ToString();
+			form.trajectory.SelectedIndex = trajectory;
+			form.generate_Trajectory.PerformClick();
+			return form;
+		}
+
+		public static string[] Lines(string path)
+		{
+			return File.ReadAllLines(path).Where(line => line.Length > 0).ToArray();
+		}
+	}
+}
