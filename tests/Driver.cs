@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -25,6 +27,34 @@ namespace Simulator.Tests
 			form.trajectory.SelectedIndex = trajectory;
 			form.generate_Trajectory.PerformClick();
 			return form;
+		}
+
+		/// <summary>
+		/// Clicks Run Simulation and pumps the window's messages, so that the Forms timer
+		/// ticks, until the timer has stopped.
+		/// </summary>
+		public static void Simulate(network.Form1 form, int duration, bool read)
+		{
+			Start(form, duration, read);
+			Wait(form, duration);
+		}
+
+		public static void Start(network.Form1 form, int duration, bool read)
+		{
+			form.Simulation_Duration.Text = duration.ToString();
+			(read ? form.read_Scenario : form.generate_Scenario).Checked = true;
+			form.run_Simulation.PerformClick();
+		}
+
+		public static void Wait(network.Form1 form, int duration)
+		{
+			DateTime deadline = DateTime.Now.AddSeconds(duration + 30);
+			while (form.timer.Enabled && DateTime.Now < deadline)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			Assert.False(form.timer.Enabled, "the simulation did not end");
 		}
 
 		public static string[] Lines(string path)

@@ -1,12 +1,15 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace network
 {
 	/// <summary>
-	/// Main window: plans the anchor's trajectory with one of the twelve planners.
+	/// Main window: plans the anchor's trajectory with one of the twelve planners, then runs the
+	/// network simulation while the anchor follows it.
 	/// </summary>
 	public class Form1 : System.Windows.Forms.Form
 	{
@@ -32,8 +35,21 @@ namespace network
 		internal System.Windows.Forms.Button generate_Trajectory;
 		internal System.Windows.Forms.Label Simulation_Duration_caption;
 		internal System.Windows.Forms.TextBox Simulation_Duration;
+		internal System.Windows.Forms.RadioButton generate_Scenario;
+		internal System.Windows.Forms.RadioButton read_Scenario;
+		internal System.Windows.Forms.Label sensor_model_caption;
+		internal System.Windows.Forms.ComboBox sensor_model;
+		internal System.Windows.Forms.Label propagation_model_caption;
+		internal System.Windows.Forms.ComboBox propagation_model;
+		internal System.Windows.Forms.Button run_Simulation;
 		internal System.Windows.Forms.ProgressBar progress;
 		internal System.Windows.Forms.Label output;
+		internal System.Windows.Forms.Timer timer;
+		internal NetworkModel.WirelessSensorNetwork net;
+		/// <summary>
+		/// The second of the round that the next tick runs.
+		/// </summary>
+		private int slot;
 
 		public Form1()
 		{
@@ -76,8 +92,16 @@ namespace network
 			this.generate_Trajectory = new System.Windows.Forms.Button();
 			this.Simulation_Duration_caption = new System.Windows.Forms.Label();
 			this.Simulation_Duration = new System.Windows.Forms.TextBox();
+			this.generate_Scenario = new System.Windows.Forms.RadioButton();
+			this.read_Scenario = new System.Windows.Forms.RadioButton();
+			this.sensor_model_caption = new System.Windows.Forms.Label();
+			this.sensor_model = new System.Windows.Forms.ComboBox();
+			this.propagation_model_caption = new System.Windows.Forms.Label();
+			this.propagation_model = new System.Windows.Forms.ComboBox();
+			this.run_Simulation = new System.Windows.Forms.Button();
 			this.progress = new System.Windows.Forms.ProgressBar();
 			this.output = new System.Windows.Forms.Label();
+			this.timer = new System.Windows.Forms.Timer(this.components);
 			this.SuspendLayout();
 			//
 			// nsensors
@@ -159,9 +183,53 @@ namespace network
 			this.Simulation_Duration.Name = "Simulation_Duration";
 			this.Simulation_Duration.Size = new System.Drawing.Size(140, 20);
 			//
+			// generate_Scenario, read_Scenario
+			//
+			this.generate_Scenario.Checked = true;
+			this.generate_Scenario.Location = new System.Drawing.Point(12, 262);
+			this.generate_Scenario.Name = "generate_Scenario";
+			this.generate_Scenario.Size = new System.Drawing.Size(150, 20);
+			this.generate_Scenario.Text = "Generate scenario";
+			this.read_Scenario.Location = new System.Drawing.Point(170, 262);
+			this.read_Scenario.Name = "read_Scenario";
+			this.read_Scenario.Size = new System.Drawing.Size(140, 20);
+			this.read_Scenario.Text = "Read scenario";
+			//
+			// sensor_model
+			//
+			this.sensor_model_caption.Location = new System.Drawing.Point(12, 295);
+			this.sensor_model_caption.Size = new System.Drawing.Size(150, 20);
+			this.sensor_model_caption.Text = "Sensor model";
+			this.sensor_model.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.sensor_model.Items.AddRange(new object[] {"Mica2 (914 MHz)","MicaZ (2.4 GHz)"});
+			this.sensor_model.Location = new System.Drawing.Point(170, 292);
+			this.sensor_model.Name = "sensor_model";
+			this.sensor_model.Size = new System.Drawing.Size(140, 21);
+			this.sensor_model.SelectedIndex = 0;
+			//
+			// propagation_model
+			//
+			this.propagation_model_caption.Location = new System.Drawing.Point(12, 325);
+			this.propagation_model_caption.Size = new System.Drawing.Size(150, 20);
+			this.propagation_model_caption.Text = "Propagation model";
+			this.propagation_model.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.propagation_model.Items.AddRange(new object[] {"Two Ray Ground","Shadowing"});
+			this.propagation_model.Location = new System.Drawing.Point(170, 322);
+			this.propagation_model.Name = "propagation_model";
+			this.propagation_model.Size = new System.Drawing.Size(140, 21);
+			this.propagation_model.SelectedIndex = 0;
+			//
+			// run_Simulation
+			//
+			this.run_Simulation.Location = new System.Drawing.Point(12, 385);
+			this.run_Simulation.Name = "run_Simulation";
+			this.run_Simulation.Size = new System.Drawing.Size(298, 25);
+			this.run_Simulation.Text = "Run Simulation";
+			this.run_Simulation.Click += new System.EventHandler(this.run_Simulation_Click);
+			//
 			// progress
 			//
-			this.progress.Location = new System.Drawing.Point(12, 265);
+			this.progress.Location = new System.Drawing.Point(12, 420);
 			this.progress.Name = "progress";
 			this.progress.Size = new System.Drawing.Size(298, 20);
 			//
@@ -171,17 +239,24 @@ namespace network
 			this.output.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			this.output.Location = new System.Drawing.Point(325, 12);
 			this.output.Name = "output";
-			this.output.Size = new System.Drawing.Size(360, 273);
+			this.output.Size = new System.Drawing.Size(360, 428);
+			//
+			// timer
+			//
+			this.timer.Interval = 1000;
+			this.timer.Tick += new System.EventHandler(this.timer_Tick);
 			//
 			// Form1
 			//
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.ClientSize = new System.Drawing.Size(700, 300);
+			this.ClientSize = new System.Drawing.Size(700, 455);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.nsensors_caption, this.nsensors, this.aspeed_caption, this.aspeed,
 				this.NHR_caption, this.NHR, this.Resolution_caption, this.Resolution,
 				this.curve_level_caption, this.curve_level, this.trajectory_caption, this.trajectory,
 				this.generate_Trajectory, this.Simulation_Duration_caption, this.Simulation_Duration,
+				this.generate_Scenario, this.read_Scenario, this.sensor_model_caption, this.sensor_model,
+				this.propagation_model_caption, this.propagation_model, this.run_Simulation,
 				this.progress, this.output});
 			this.Name = "Form1";
 			this.Text = "Mobile anchor trajectories and wireless sensor network";
@@ -241,6 +316,68 @@ namespace network
 					new H_Curves.CurveSimulator().H_Curves(n,s,nhr,R,output,progress,Simulation_Duration);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// Builds the network and starts its simulation thread, which moves the anchor once a
+		/// second; the timer runs one round of the network each second beside it. The chosen
+		/// trajectory must have been generated first, since the anchor reads its files.
+		/// </summary>
+		private void run_Simulation_Click(object sender, System.EventArgs e)
+		{
+			int duration=int.Parse(Simulation_Duration.Text);
+			net=new NetworkModel.WirelessSensorNetwork(int.Parse(nsensors.Text),500,500,50,50,int.Parse(aspeed.Text),duration,trajectory.SelectedIndex,int.Parse(NHR.Text),int.Parse(Resolution.Text),int.Parse(curve_level.Text),generate_Scenario.Checked,read_Scenario.Checked);
+			net.tSimulation=new Thread(net.RunSimulation);
+			// A background thread, so closing the window ends the program.
+			net.tSimulation.IsBackground=true;
+			net.tSimulation.Start();
+			progress.Maximum=duration;
+			progress.Value=0;
+			slot=0;
+			timer.Start();
+		}
+
+		/// <summary>
+		/// One round of the network at now = slot: sensing, the radio channel, routing, the
+		/// anchor's movement, localization and the energy left. The trace sits beside the
+		/// trajectory's files.
+		/// </summary>
+		private void timer_Tick(object sender, System.EventArgs e)
+		{
+			if(net.tSimulation==null)
+			{
+				timer.Stop();
+				return;
+			}
+			string path=".\\"+Folders[net.trajectoryindex];
+			ArrayList sensors=net.aSensors;
+			ArrayList anchors=net.Anchors.aAnchors;
+			new NetworkModel.TemperatureDataGenerator(sensors,25,30,5,net.simulation_duration,slot,path);
+			new NetworkModel.WirelessChannel(slot,path,net.SensorRadius,net.BSSRadius,net.AnchorRadius,sensors,net.aBase_Stations,anchors,sensor_model.SelectedIndex,propagation_model.SelectedIndex,0.95,4,2.7,512,210,40,30);
+			new NetworkModel.Routing(sensors,net.aBase_Stations);
+			new NetworkModel.Sensed_Data(sensors);
+			NetworkModel.Trace trace=new NetworkModel.Trace();
+			foreach(NetworkModel.Anchor anchor in anchors)
+				trace.Movement_Trace(path,"m",slot,"A"+anchor.ID,anchor.x,anchor.y,anchor.speed,anchor.direction,anchor.ResidualEnergy);
+			// Each sensor places itself at the centroid of the anchor positions it has heard.
+			foreach(NetworkModel.WirelessSensor sensor in sensors)
+			{
+				if(sensor.apkts.Count==0)
+					continue;
+				int sumx=0,sumy=0;
+				foreach(NetworkModel.Packet beacon in sensor.apkts)
+				{
+					sumx+=beacon.x;
+					sumy+=beacon.y;
+				}
+				sensor.estx=sumx/sensor.apkts.Count;
+				sensor.esty=sumy/sensor.apkts.Count;
+				trace.Localization_Trace(path,"l",slot,"S"+sensor.ID,sensor.estx,sensor.esty,sensor.ResidualEnergy);
+			}
+			new NetworkModel.Trace().Total_Residual_Energy_Trace(path,sensors,anchors,slot,net.initialenergy);
+			// The simulation thread may outlast the duration by a second.
+			progress.Value=Math.Min(slot,progress.Maximum);
+			slot++;
 		}
 	}
 }
