@@ -41,6 +41,8 @@ namespace network
 		internal System.Windows.Forms.ComboBox sensor_model;
 		internal System.Windows.Forms.Label propagation_model_caption;
 		internal System.Windows.Forms.ComboBox propagation_model;
+		internal System.Windows.Forms.Label mobility_model_caption;
+		internal System.Windows.Forms.ComboBox mobility_model;
 		internal System.Windows.Forms.Button run_Simulation;
 		internal System.Windows.Forms.ProgressBar progress;
 		internal System.Windows.Forms.Label output;
@@ -98,6 +100,8 @@ namespace network
 			this.sensor_model = new System.Windows.Forms.ComboBox();
 			this.propagation_model_caption = new System.Windows.Forms.Label();
 			this.propagation_model = new System.Windows.Forms.ComboBox();
+			this.mobility_model_caption = new System.Windows.Forms.Label();
+			this.mobility_model = new System.Windows.Forms.ComboBox();
 			this.run_Simulation = new System.Windows.Forms.Button();
 			this.progress = new System.Windows.Forms.ProgressBar();
 			this.output = new System.Windows.Forms.Label();
@@ -219,6 +223,18 @@ namespace network
 			this.propagation_model.Size = new System.Drawing.Size(140, 21);
 			this.propagation_model.SelectedIndex = 0;
 			//
+			// mobility_model
+			//
+			this.mobility_model_caption.Location = new System.Drawing.Point(12, 355);
+			this.mobility_model_caption.Size = new System.Drawing.Size(150, 20);
+			this.mobility_model_caption.Text = "Mobility model";
+			this.mobility_model.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.mobility_model.Items.AddRange(new object[] {"Trajectory","Random Direction"});
+			this.mobility_model.Location = new System.Drawing.Point(170, 352);
+			this.mobility_model.Name = "mobility_model";
+			this.mobility_model.Size = new System.Drawing.Size(140, 21);
+			this.mobility_model.SelectedIndex = 0;
+			//
 			// run_Simulation
 			//
 			this.run_Simulation.Location = new System.Drawing.Point(12, 385);
@@ -256,7 +272,8 @@ namespace network
 				this.curve_level_caption, this.curve_level, this.trajectory_caption, this.trajectory,
 				this.generate_Trajectory, this.Simulation_Duration_caption, this.Simulation_Duration,
 				this.generate_Scenario, this.read_Scenario, this.sensor_model_caption, this.sensor_model,
-				this.propagation_model_caption, this.propagation_model, this.run_Simulation,
+				this.propagation_model_caption, this.propagation_model, this.mobility_model_caption,
+				this.mobility_model, this.run_Simulation,
 				this.progress, this.output});
 			this.Name = "Form1";
 			this.Text = "Mobile anchor trajectories and wireless sensor network";
@@ -327,6 +344,7 @@ namespace network
 		{
 			int duration=int.Parse(Simulation_Duration.Text);
 			net=new NetworkModel.WirelessSensorNetwork(int.Parse(nsensors.Text),500,500,50,50,int.Parse(aspeed.Text),duration,trajectory.SelectedIndex,int.Parse(NHR.Text),int.Parse(Resolution.Text),int.Parse(curve_level.Text),generate_Scenario.Checked,read_Scenario.Checked);
+			net.mobility_model_index=mobility_model.SelectedIndex;
 			net.tSimulation=new Thread(net.RunSimulation);
 			// A background thread, so closing the window ends the program.
 			net.tSimulation.IsBackground=true;
@@ -350,18 +368,31 @@ namespace network
 				return;
 			}
 			string path=".\\"+Folders[net.trajectoryindex];
-			ArrayList sensors=net.aSensors;
+			// With the random direction model the sensors move too, and every node that moves
+			// pays for it each round.
+			bool random_direction=net.mobility_model_index==1;
+			ArrayList sensors=random_direction?net.sensors.aSensors:net.aSensors;
 			ArrayList anchors=net.Anchors.aAnchors;
 			new NetworkModel.TemperatureDataGenerator(sensors,25,30,5,net.simulation_duration,slot,path);
 			new NetworkModel.WirelessChannel(slot,path,net.SensorRadius,net.BSSRadius,net.AnchorRadius,sensors,net.aBase_Stations,anchors,sensor_model.SelectedIndex,propagation_model.SelectedIndex,0.95,4,2.7,512,210,40,30);
 			new NetworkModel.Routing(sensors,net.aBase_Stations);
 			new NetworkModel.Sensed_Data(sensors);
 			NetworkModel.Trace trace=new NetworkModel.Trace();
+			NetworkModel.Battery battery=new NetworkModel.Battery();
 			foreach(NetworkModel.Anchor anchor in anchors)
+			{
+				if(random_direction)
+					battery.Decrease_Mobility_Energy(anchor,1);
 				trace.Movement_Trace(path,"m",slot,"A"+anchor.ID,anchor.x,anchor.y,anchor.speed,anchor.direction,anchor.ResidualEnergy);
+			}
 			// Each sensor places itself at the centroid of the anchor positions it has heard.
 			foreach(NetworkModel.WirelessSensor sensor in sensors)
 			{
+				if(random_direction)
+				{
+					battery.Decrease_Mobility_Energy(sensor,1);
+					trace.Movement_Trace(path,"m",slot,"S"+sensor.ID,sensor.x,sensor.y,sensor.speed,sensor.direction,sensor.ResidualEnergy);
+				}
 				if(sensor.apkts.Count==0)
 					continue;
 				int sumx=0,sumy=0;

@@ -191,6 +191,8 @@ namespace network
 						elapsed=span.Seconds;
 					else
 						elapsed=span.Seconds+span.Minutes*60;
+					if(mobility_model_index==1)
+						MoveSensors();
 					MoveAnchor();
 					// The one-second sleep sets the time base. Trajectory files are indexed by
 					// this whole-second elapsed value.
@@ -213,7 +215,20 @@ namespace network
 					index++;
 				}
 
-				Anchors.trajectory_Model_Update(trajectoryindex,MaxSpeed,timeStart,Resolution);
+				if(mobility_model_index==1)
+					Anchors.Random_Direction_Update(1,MaxSpeed,timeStart,generate_Scenario,simulation_duration);
+				else
+					Anchors.trajectory_Model_Update(trajectoryindex,MaxSpeed,timeStart,Resolution);
+			}
+			/// <summary>
+			/// Random direction model: deploys the mobile sensors on the first call, the way
+			/// MoveAnchor deploys the anchor, then moves every sensor one step.
+			/// </summary>
+			public void MoveSensors()
+			{
+				while(sensors.aSensors.Count<NoSensors-1)
+					sensors.deploy(sensors.aSensors.Count,SensorRadius,1,MaxSpeed,initialenergy,generate_Scenario);
+				sensors.Random_Direction_Update(1,MaxSpeed,timeStart,generate_Scenario,simulation_duration);
 			}
 		}
 		//Sensor list
@@ -379,9 +394,9 @@ namespace network
 					{
 						int dx=0;
 						int dy=0;
-						// The replay buffer holds simulation_duration rows. The increment file
-						// must not be longer than that.
-						int[,] increments=new int[simulation_duration,2];
+						// The replay buffer holds a row for each second from 0 to
+						// simulation_duration, as many as the recording run wrote.
+						int[,] increments=new int[simulation_duration+1,2];
 						int count=0;
 						using(StreamReader sr=new StreamReader(".\\scenario\\inc_sen_"+n.ID+"_.txt"))
 						{
@@ -860,7 +875,7 @@ namespace network
 					{
 						int dx=0;
 						int dy=0;
-						int[,] increments=new int[simulation_duration,2];
+						int[,] increments=new int[simulation_duration+1,2];
 						int count=0;
 						using(StreamReader sr=new StreamReader(".\\scenario\\inc_anch_"+n.ID+"_.txt"))
 						{
