@@ -175,8 +175,9 @@ namespace network
 				}
 			}
 			/// <summary>
-			/// Blocking loop meant for a worker thread. It makes one anchor step per wall-clock
-			/// second until simulation_duration seconds have passed.
+			/// Blocking loop meant for a worker thread. It makes one anchor step (and, with the
+			/// random direction model, one sensor step) per wall-clock second until
+			/// simulation_duration seconds have passed.
 			/// </summary>
 			public void RunSimulation()
 			{
