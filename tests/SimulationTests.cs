@@ -86,8 +86,7 @@ namespace Simulator.Tests
 			var form = Driver.Generate(10, Topology.GetLength(0) + 1, 5, 4, 10, 2);
 			Driver.Start(form, 1, true);
 			// The anchor stays where it was deployed until the thread's second step.
-			while (form.net.Anchors.aAnchors.Count == 0)
-				System.Threading.Thread.Sleep(1);
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => form.net.Anchors.aAnchors.Count > 0, TimeSpan.FromSeconds(10)), "the anchor was not deployed");
 			var anchor = (network.NetworkModel.Anchor)form.net.Anchors.aAnchors[0];
 			Assert.Equal(21, anchor.x);
 			Assert.Equal(18, anchor.y);
