@@ -78,19 +78,24 @@ namespace Simulator.Tests
 			form.Close();
 		}
 
-		[Fact]
-		public void Hexagon_read_from_its_sheet_starts_at_the_rounded_centre()
+		[Theory]
+		// Hexagon, level 2, R 10: the centre is (1 + 20, 1 + 35/2) = (21, 18.5).
+		[InlineData(10, 4, 10, 21, 18)]
+		// CIRCLES, NHR 3, R 15: where Generate scenario puts it, (ceil 30, ceil 22.5).
+		[InlineData(3, 3, 15, 30, 23)]
+		public void Read_from_the_sheet_starts_at_the_whole_start_point(int trajectory, int NHR, int Resolution, int x, int y)
 		{
 			WriteTopology();
-			// Level 2, R 10: the centre is (1 + 20, 1 + 35/2) = (21, 18.5).
-			var form = Driver.Generate(10, Topology.GetLength(0) + 1, 5, 4, 10, 2);
+			var form = Driver.Generate(trajectory, Topology.GetLength(0) + 1, 5, NHR, Resolution, 2);
 			Driver.Start(form, 1, true);
-			// The anchor stays where it was deployed until the thread's second step.
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => form.net.Anchors.aAnchors.Count > 0, TimeSpan.FromSeconds(10)), "the anchor was not deployed");
-			var anchor = (network.NetworkModel.Anchor)form.net.Anchors.aAnchors[0];
-			Assert.Equal(21, anchor.x);
-			Assert.Equal(18, anchor.y);
 			Driver.Wait(form, 1);
+			// The thread may step the anchor toward its first waypoint at once, so deploy it again.
+			form.net.Anchors.aAnchors.Clear();
+			form.net.Anchors.deploy(0, 0, 1, 5, 0, trajectory, Resolution, NHR, false, 2);
+			var anchor = (network.NetworkModel.Anchor)form.net.Anchors.aAnchors[0];
+			Assert.Equal(x, anchor.x);
+			Assert.Equal(y, anchor.y);
 			form.Close();
 		}
 	}

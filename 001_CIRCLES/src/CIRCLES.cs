@@ -14,7 +14,7 @@ output.Text+="Anchor Initial Position = ( "+(L/2d+R/2d)+" , "+(L/2d)+" )\n\n";ou
 FileStream fs=new FileStream(@".\CIRCLES\Results.xls",FileMode.Create); StreamWriter m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
 m_streamWriter.WriteLine(output.Text);m_streamWriter.Dispose();fs=new FileStream(@".\CIRCLES\STime.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
 m_streamWriter.WriteLine(stop);m_streamWriter.Dispose();fs=new FileStream(@".\CIRCLES\Speed.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
-m_streamWriter.WriteLine(aspeed);m_streamWriter.Dispose();op=(L/2d+R/2d)+", "+(L/2d)+"\n";draw=Math.Round(t)+" "+Math.Round(L/2d+R/2d)+" "+Math.Round(L/2d);
+m_streamWriter.WriteLine(aspeed);m_streamWriter.Dispose();op=Math.Ceiling(L/2d+R/2d)+", "+Math.Ceiling(L/2d)+"\n";draw=Math.Round(t)+" "+Math.Round(L/2d+R/2d)+" "+Math.Round(L/2d);
 fs=new FileStream(@".\CIRCLES\CIRCLES_DRAW.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
 m_streamWriter.Dispose();fs=new FileStream(@".\CIRCLES\CIRCLES.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
 // CIRCLES_DRAW.txt and CIRCLES.txt are emptied here because the loop below only appends to them.
