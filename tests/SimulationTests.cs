@@ -33,6 +33,7 @@ namespace Simulator.Tests
 			var form = Driver.Generate(0, Topology.GetLength(0) + 1, 5, 4, 10, 2);
 			File.Delete("SCAN/Trace.txt");
 			Driver.Simulate(form, 3, true);
+			Assert.Equal(3, form.progress.Value);
 			string[] trace = Driver.Lines("SCAN/Trace.txt");
 
 			Assert.Contains(trace, line => line.StartsWith("st  0  S0  "));

@@ -407,7 +407,7 @@ namespace network
 			}
 			new NetworkModel.Trace().Total_Residual_Energy_Trace(path,sensors,anchors,slot,net.initialenergy);
 			// The simulation thread may outlast the duration by a second.
-			progress.Value=Math.Min(slot,progress.Maximum);
+			progress.Value=Math.Min(slot+1,progress.Maximum);
 			slot++;
 		}
 	}
