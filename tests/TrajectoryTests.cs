@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Simulator.Tests
@@ -41,6 +42,24 @@ namespace Simulator.Tests
 			return length;
 		}
 
+		/// <summary>
+		/// Every line of a movement script that stamps each command with its departure time holds
+		/// plain numbers, and the next command comes when the leg to its target has been run at
+		/// the given speed.
+		/// </summary>
+		static void CheckScript(string file, double x, double y, double speed)
+		{
+			double[][] commands = Driver.Lines(file).Select(line => Regex.Match(line, @"^\$ns_ at (\S+) ""\$node_\(\d+\) setdest (\S+) (\S+) (\S+)""$"))
+				.Select(m => { Assert.True(m.Success); return m.Groups.Cast<Group>().Skip(1).Select(g => double.Parse(g.Value, CultureInfo.InvariantCulture)).ToArray(); }).ToArray();
+			for (int i = 0; i + 1 < commands.Length; i++)
+			{
+				double leg = Math.Sqrt(Math.Pow(commands[i][1] - x, 2) + Math.Pow(commands[i][2] - y, 2));
+				Assert.Equal(leg / speed, commands[i + 1][0] - commands[i][0], 6);
+				x = commands[i][1];
+				y = commands[i][2];
+			}
+		}
+
 		[Fact]
 		public void Scan_sweeps_vertical_legs_of_the_field()
 		{
@@ -49,6 +68,11 @@ namespace Simulator.Tests
 			Check(form, new[] { "Deployment Area = 40 x 40", "Number of Vertical Segments = 5", "Total Trajectory Length = 240 m", "Simulation Time = 120 sec" }, "120",
 				"SCAN", "SCAN_DRAW.txt", new[] { "0 1 41", "20 11 41", "25 11 1" }, "SCAN.xls", "X,SCAN", "1, 1");
 			Assert.Equal("$ns_ at 0 \"$node_(19) setdest 1.0 41.0 2.0\"", Driver.Lines("SCAN/SCAN.txt")[0]);
+
+			// At s = 3 the legs take 20/3 and 10/3 s; the drawing file has them in whole seconds.
+			Driver.Generate(0, 20, 3, 2, 10, 2).Close();
+			CheckScript("SCAN/SCAN.txt", 1, 1, 3);
+			Assert.Equal(new[] { "0 1 21", "7 11 21", "10 11 1", "17 21 1", "20 21 21" }, Driver.Lines("SCAN/SCAN_DRAW.txt"));
 		}
 
 		[Fact]
@@ -63,10 +87,10 @@ namespace Simulator.Tests
 		[Fact]
 		public void Hilbert_curve_covers_the_field_of_its_level()
 		{
-			// Level 2: nr = 3, L = 30, D = 4^2 * 10 = 160, stop = 160/3 = 53; each leg takes R/s = 10/3 = 3 s.
+			// Level 2: nr = 3, L = 30, 16 points, D = 15 * 10 = 150, stop = 150/3 = 50; each leg takes R/s = 10/3 s.
 			var form = Driver.Generate(2, 20, 3, 4, 10, 2);
-			Check(form, new[] { "Deployment Area = 30 x 30", "Number of Horizontal R Segments = 3", "Total Trajectory Length = 160 m", "Simulation Time = 53 sec" }, "53",
-				"Hilbert_Curve", "Hilbert_Curve_Draw.txt", new[] { "0 1 1", "3 1 11", "6 11 11" }, "HILBERT.xls", "X,HILBERT CURVE Level_2", "1, 1");
+			Check(form, new[] { "Deployment Area = 30 x 30", "Number of Horizontal R Segments = 3", "Total Trajectory Length = 150 m", "Simulation Time = 50 sec" }, "50",
+				"Hilbert_Curve", "Hilbert_Curve_Draw.txt", new[] { "0 1 1", "3 1 11", "7 11 11" }, "HILBERT.xls", "X,HILBERT CURVE Level_2", "1, 1");
 			Assert.Equal("10", Driver.Lines("Hilbert_Curve/Resolution.txt")[0]);
 		}
 
@@ -78,7 +102,7 @@ namespace Simulator.Tests
 			double degree = Math.PI / 180;
 			string first = "0 " + Math.Round(25 + 5 * Math.Cos(degree) + 1) + " " + Math.Round(25 + 5 * Math.Sin(degree) + 1);
 			Check(form, new[] { "Deployment Area = 50 x 50", "Total Trajectory Length = 303 m", "Anchor Initial Position = ( 30 , 25 )", "Simulation Time = 61 sec" }, "61",
-				"CIRCLES", "CIRCLES_DRAW.txt", new[] { first }, "CIRCLES.xls", "X,CIRCLES", "30, 25");
+				"CIRCLES", "CIRCLES_DRAW.txt", new[] { "0 30 25", first }, "CIRCLES.xls", "X,CIRCLES", "30, 25");
 		}
 
 		[Fact]
@@ -117,7 +141,7 @@ namespace Simulator.Tests
 			var form = Driver.Generate(7, 20, 5, 4, 10, 2);
 			double length = WaypointLength("z_curve/Z_CURVE.xls");
 			Check(form, new[] { "Deployment Area = 30 x 30", "Number of Horizontal R Segments = 3", "Trajectory Length= " + Math.Round(length) + " m", "Simulation Time = " + Math.Round(length / 5) + " sec" }, Math.Round(length / 5).ToString(),
-				"z_curve", "z_curve_Draw.txt", new[] { "0 11 1", "2 1 11" }, "Z_CURVE.xls", "X, Z_CURVE Level_2", "1, 1");
+				"z_curve", "z_curve_Draw.txt", new[] { "0 1 1", "0 11 1", "2 1 11" }, "Z_CURVE.xls", "X, Z_CURVE Level_2", "1, 1");
 		}
 
 		[Fact]
@@ -156,6 +180,13 @@ namespace Simulator.Tests
 			var form = Driver.Generate(10, 20, 5, 4, 10, 2);
 			Check(form, new[] { "Deployment Area = 40 x 35", "Total Trajectory Length = 200 m", "Anchor Initial Position = ( 21 , 18 )", "Simulation Time = 40 sec" }, "40",
 				"Hexagon", "Hexagon_Draw.txt", new[] { "0 21 18", "0 16 27", "2 26 27" }, "Hexagon.xls", "X,Hexagon", "21, 18");
+			CheckScript("Hexagon/Hexagon.txt", 21, 1 + Math.Round(Math.Sqrt(3) * 20) / 2, 5);
+
+			// An odd resolution: every side is still R long, and the ring closes where it began.
+			Driver.Generate(10, 20, 5, 4, 5, 1).Close();
+			CheckScript("Hexagon/Hexagon.txt", 6, 1 + Math.Round(Math.Sqrt(3) * 5) / 2, 5);
+			string[] ring = Driver.Lines("Hexagon/Hexagon.txt");
+			Assert.Equal(ring[0].Split(' ').Skip(4), ring.Last().Split(' ').Skip(4));
 		}
 
 		[Fact]
@@ -165,6 +196,12 @@ namespace Simulator.Tests
 			double length = WaypointLength("H_Curves/H_Curves.xls");
 			Check(form, new[] { "Deployment Area = 40 x 40", "Total Trajectory Length = " + length + " m", "Simulation Time = " + Math.Round(length / 5) + " sec" }, Math.Round(length / 5).ToString(),
 				"H_Curves", "H_Curves_Draw.txt", new[] { "0 1 1", "0 1 11" }, "H_Curves.xls", "X,H_Curves", "1, 1");
+
+			// An odd resolution at a speed it is no multiple of: half steps of 2.5 m take 1.25 s.
+			form = Driver.Generate(11, 20, 2, 4, 5, 2);
+			CheckScript("H_Curves/H_Curves.txt", 1, 1, 2);
+			Assert.Contains("Total Trajectory Length = 120 m", form.output.Text);
+			form.Close();
 		}
 	}
 }

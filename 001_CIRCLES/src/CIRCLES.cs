@@ -16,8 +16,9 @@ m_streamWriter.WriteLine(output.Text);m_streamWriter.Dispose();fs=new FileStream
 m_streamWriter.WriteLine(stop);m_streamWriter.Dispose();fs=new FileStream(@".\CIRCLES\Speed.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
 m_streamWriter.WriteLine(aspeed);m_streamWriter.Dispose();op=Math.Ceiling(L/2d+R/2d)+", "+Math.Ceiling(L/2d)+"\n";draw=Math.Round(t)+" "+Math.Round(L/2d+R/2d)+" "+Math.Round(L/2d);
 fs=new FileStream(@".\CIRCLES\CIRCLES_DRAW.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
-m_streamWriter.Dispose();fs=new FileStream(@".\CIRCLES\CIRCLES.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
-// CIRCLES_DRAW.txt and CIRCLES.txt are emptied here because the loop below only appends to them.
+m_streamWriter.WriteLine(draw);m_streamWriter.Dispose();fs=new FileStream(@".\CIRCLES\CIRCLES.txt",FileMode.Create);m_streamWriter=new StreamWriter(fs,System.Text.Encoding.UTF8);
+// CIRCLES_DRAW.txt starts anew with the start point and CIRCLES.txt empty, because the loop below
+// only appends to them.
 m_streamWriter.Dispose();                                   progress.Maximum=nc*360;progress.Value=0;progress.Step=1;
 for(int j=0;j<nc;j++){a1=j*R+R/2d;double C=2*3.1415926535897932384626433832795*a1/360;progress.Increment(1);for(int i=0;i<360;i++){progress.Increment(1);
 // The first point of ring 0 is the start position already written, so it is skipped. On outer

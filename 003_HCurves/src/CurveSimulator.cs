@@ -300,9 +300,8 @@ namespace H_Curves
         {
             y = y - R;
             D = D + R;
-            // Command for the last sensor index, nn - 1; the literal ".0" is appended to each
-            // number, so a value that already has a fraction, such as 1.5, prints as "1.5.0".
-            ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            // Command for the last sensor index, nn - 1.
+            ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
             op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
             draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
             using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -322,7 +321,7 @@ namespace H_Curves
         {
             y = y + R;
             D = D + R;
-            ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
             op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
             draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
             using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -348,7 +347,7 @@ namespace H_Curves
                 else
                     y = y + R;
                 D = D + R;
-                ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                 draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                 using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -360,7 +359,7 @@ namespace H_Curves
                 t = t + R / s;
                 x = x + R;
                 D = D + R;
-                ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                 draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                 using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -387,7 +386,7 @@ namespace H_Curves
                     {
                         y = y - R;
                         D = D + R;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -397,11 +396,9 @@ namespace H_Curves
                         }
                         t = t + R / s;
                     }
-                    // R / 2 is integer division, so for odd R the half step is rounded down; for R
-                    // = 5 it moves 2, not 2.5.
-                    x = x - R / 2;
-                    D = D + R / 2;
-                    ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                    x = x - R / 2.0;
+                    D = D + R / 2.0;
+                    ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                     draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                     using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -410,9 +407,7 @@ namespace H_Curves
                         sw.WriteLine(draw);
                     }
 
-                    // Half-step travel time is rounded to whole seconds, unlike full steps, so t
-                    // can drift from D / s; for R = 5 and s = 2, 5 / 4 = 1.25 is recorded as 1.
-                    t = t + Math.Round(R / (2 * s));
+                    t = t + R / (2 * s);
                 }
                 else
                 {
@@ -422,7 +417,7 @@ namespace H_Curves
                     {
                         y = y + R;
                         D = D + R;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -437,7 +432,7 @@ namespace H_Curves
                     {
                         y = y - R;
                         D = D + R;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -453,7 +448,7 @@ namespace H_Curves
                     // steps the total move left is n * R.
                     x = x - R;
                     D = D + R;
-                    ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                    ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                     draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                     using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -477,9 +472,9 @@ namespace H_Curves
             {
                 if (i == 1)
                 {
-                    x = x - R / 2;
-                    D = D + R / 2;
-                    ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                    x = x - R / 2.0;
+                    D = D + R / 2.0;
+                    ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                     draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                     using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -488,9 +483,7 @@ namespace H_Curves
                         sw.WriteLine(draw);
                     }
 
-                    // Time for the half step is rounded to whole seconds; see h_curve_half_even
-                    // for the drift this causes.
-                    t = t + Math.Round(R / (2 * s));
+                    t = t + R / (2 * s);
                 }
                 else
                 {
@@ -498,7 +491,7 @@ namespace H_Curves
                     {
                         y = y + R;
                         D = D + R;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -513,7 +506,7 @@ namespace H_Curves
                     {
                         y = y - R;
                         D = D + R;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -528,9 +521,9 @@ namespace H_Curves
                     // the total move left is n * R.
                     if (i == (n + 1))
                     {
-                        x = x - R / 2;
-                        D = D + R / 2;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        x = x - R / 2.0;
+                        D = D + R / 2.0;
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -538,13 +531,13 @@ namespace H_Curves
                         {
                             sw.WriteLine(draw);
                         }
-                        t = t + Math.Round(R / (2 * s));
+                        t = t + R / (2 * s);
                     }
                     else
                     {
                         x = x - R;
                         D = D + R;
-                        ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                        ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                         op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                         draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                         using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -568,7 +561,7 @@ namespace H_Curves
             {
                 x = x + R;
                 D = D + R;
-                ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                 draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                 using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))
@@ -588,7 +581,7 @@ namespace H_Curves
             {
                 x = x - R;
                 D = D + R;
-                ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
                 draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                 using (var fs = new System.IO.FileStream(".\\H_Curves\\H_Curves_Draw.txt", System.IO.FileMode.Append))

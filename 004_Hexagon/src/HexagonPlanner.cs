@@ -124,12 +124,10 @@ namespace Hexagon
 			}
 			hexagon_level(n - 1, ref x, ref y, R, s, ref t, ref ns2, ref op, ref draw, nn);
 			// Steps up-left onto the next ring before tracing its six sides.
-			x -= (double)(R / 2);
+			x -= (double)R / 2.0;
 			y += Math.Sqrt(3.0) * (double)R / 2.0;
-			// The last node index (nn - 1) is the one being moved. The literal ".0" is appended
-			// after each number, so any value that already has a fraction gets a second decimal
-			// point.
-			ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+			// The last node index (nn - 1) is the one being moved.
+			ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 			op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 			draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 			using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
@@ -145,7 +143,7 @@ namespace Hexagon
 			for (int i = 1; i <= n; i++)
 			{
 				x += (double)R;
-				ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 				using (FileStream stream2 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
@@ -157,9 +155,9 @@ namespace Hexagon
 			}
 			for (int j = 1; j <= n; j++)
 			{
-				x += (double)(R / 2);
+				x += (double)R / 2.0;
 				y -= Math.Sqrt(3.0) * (double)R / 2.0;
-				ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 				using (FileStream stream3 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
@@ -171,9 +169,9 @@ namespace Hexagon
 			}
 			for (int k = 1; k <= n; k++)
 			{
-				x -= (double)(R / 2);
+				x -= (double)R / 2.0;
 				y -= Math.Sqrt(3.0) * (double)R / 2.0;
-				ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 				using (FileStream stream4 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
@@ -186,7 +184,7 @@ namespace Hexagon
 			for (int l = 1; l <= n; l++)
 			{
 				x -= (double)R;
-				ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 				using (FileStream stream5 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
@@ -198,9 +196,9 @@ namespace Hexagon
 			}
 			for (int m = 1; m <= n; m++)
 			{
-				x -= (double)(R / 2);
+				x -= (double)R / 2.0;
 				y += Math.Sqrt(3.0) * (double)R / 2.0;
-				ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 				using (FileStream stream6 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
@@ -212,9 +210,9 @@ namespace Hexagon
 			}
 			for (int num = 1; num <= n; num++)
 			{
-				x += (double)(R / 2);
+				x += (double)R / 2.0;
 				y += Math.Sqrt(3.0) * (double)R / 2.0;
-				ns2 = ns2 + "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
 				using (FileStream stream7 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))

@@ -28,8 +28,8 @@ namespace Hilbert_Curve
         private int x = 1;
         private int y = 1;
         /// <summary>
-        /// t only grows by R / s, which is integer division, so it always holds a whole number of
-        /// seconds. That is what lets the script lines append ".0" after it.
+        /// t grows by R / s per move, so it may hold a fraction of a second. The drawing file gets
+        /// it rounded to whole seconds.
         /// </summary>
         private double t = 0; //Time
 
@@ -43,15 +43,21 @@ namespace Hilbert_Curve
         /// <summary>
         /// Fills output and Simulation_Duration and writes every result file under .\Hilbert_Curve,
         /// relative to the working directory, so that folder must exist. aspeed must not be zero,
-        /// because stop = D / s and every R / s step would throw DivideByZeroException. Levels 1 to
-        /// 4 emit the path of that level. Any level of 5 or more emits the level-5 path. A level
-        /// below 1 runs no branch, so only the start point is written.
+        /// because stop = D / s would throw DivideByZeroException. Levels 1 to 4 emit the path of
+        /// that level. Any level of 5 or more is taken as level 5. A level below 1 runs no branch,
+        /// so only the start point is written.
         /// </summary>
         public void hilbert_curve(int nsensors, int aspeed, int curve_level, int Resolution, Label output, ProgressBar progress, TextBox Simulation_Duration)
         {
             nn = nsensors;
             s = aspeed;
-            n = curve_level;
+            n = Math.Min(curve_level, 5);
+            nr = 0;
+            x = 1;
+            y = 1;
+            t = 0;
+            op = "";
+            ns2 = "";
 
             // This recurrence gives nr = 2^n - 1. For example n = 1 gives 1, n = 3 gives 7, and n
             // = 5 gives 31. The field is nr segments of R on each side.
@@ -62,11 +68,12 @@ namespace Hilbert_Curve
             // Side length in meters. For example n = 3 and R = 10 give nr = 7 and L = 70, so the
             // area shows as 70 x 70.
             L = nr * R;                                      //The length of the deployment area [meters]
-            // Four to the power n times R. For example n = 2 and R = 10 give D = 16 * 10 = 160 m.
-            // The cast truncates the double from Math.Pow, which is exact for these small powers.
-            D = ((int)Math.Pow(4, n)) * R;
+            // The path has 4^n points, so 4^n - 1 moves of R. For example n = 2 and R = 10 give
+            // D = 15 * 10 = 150 m. The cast truncates the double from Math.Pow, which is exact for
+            // these small powers.
+            D = ((int)Math.Pow(4, n) - 1) * R;
 
-            // Integer division truncates. For example D = 160 and s = 3 give stop = 53 seconds.
+            // Integer division truncates. For example D = 150 and s = 4 give stop = 37 seconds.
             stop = D / s;                                    //Simulation Time [seconds]
 
             output.Text += "Deployment Area = " + L + " x " + L + "  m^2\n\n";
@@ -104,7 +111,7 @@ namespace Hilbert_Curve
             // for it, because the node is presumably already placed there.
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
             // FileMode.Create truncates the drawing file here, before any append. Every later
             // write uses FileMode.Append, so this write must come first, or lines from an earlier
             // run would stay at the top.
@@ -190,19 +197,19 @@ namespace Hilbert_Curve
 
                 q3_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                // Each joining move between figures is one R step. It takes R / s seconds of
-                // whole-second integer division, the same as the moves inside the primitives.
-                t += R / s;                           //Period of time to move one R
+                // Each joining move between figures is one R step. It takes R / s seconds, the same
+                // as the moves inside the primitives.
+                t += (double)R / s;                           //Period of time to move one R
 
                 x += R;
                 // The drone is node nn - 1, the last index when nodes are numbered from 0 and the
                 // sensors come first. setdest gives the target x, y and speed in the
                 // movement-script format the simulator reads.
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -213,14 +220,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -231,14 +238,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -275,14 +282,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -293,14 +300,14 @@ namespace Hilbert_Curve
 
                 q3_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -311,14 +318,14 @@ namespace Hilbert_Curve
 
                 q3_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -329,14 +336,14 @@ namespace Hilbert_Curve
 
                 q1_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -347,14 +354,14 @@ namespace Hilbert_Curve
 
                 q3_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -366,14 +373,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -384,14 +391,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -402,14 +409,14 @@ namespace Hilbert_Curve
 
                 q2_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -420,14 +427,14 @@ namespace Hilbert_Curve
 
                 q3_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -438,14 +445,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -456,14 +463,14 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -474,14 +481,14 @@ namespace Hilbert_Curve
 
                 q2_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -492,14 +499,14 @@ namespace Hilbert_Curve
 
                 q1_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -510,14 +517,14 @@ namespace Hilbert_Curve
 
                 q2_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 x -= R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -528,14 +535,14 @@ namespace Hilbert_Curve
 
                 q2_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                t += R / s;                           //Period of time to move one R
+                t += (double)R / s;                           //Period of time to move one R
 
                 y += R;
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
                 {
@@ -565,7 +572,7 @@ namespace Hilbert_Curve
 
             using (StreamWriter output_writer = new StreamWriter(@".\Hilbert_Curve\HILBERT.xls", false, Encoding.UTF8))
             {
-                // The header row names the level n that was asked for. The op rows that follow are
+                // The header row names the level n that was drawn. The op rows that follow are
                 // "x, y" pairs separated by a comma and a space.
                 output_writer.WriteLine("X,HILBERT CURVE Level_" + n);
                 output_writer.WriteLine(op);
@@ -587,14 +594,14 @@ namespace Hilbert_Curve
         {
             up_shape(ref x, ref y, ref t, ref R, ref s,  ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
@@ -605,14 +612,14 @@ namespace Hilbert_Curve
 
             right_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -623,14 +630,14 @@ namespace Hilbert_Curve
 
             right_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -649,14 +656,14 @@ namespace Hilbert_Curve
         {
             right_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -667,14 +674,14 @@ namespace Hilbert_Curve
 
             up_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -685,14 +692,14 @@ namespace Hilbert_Curve
 
             up_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -711,14 +718,14 @@ namespace Hilbert_Curve
         {
             left_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -729,14 +736,14 @@ namespace Hilbert_Curve
 
             down_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x - R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -747,14 +754,14 @@ namespace Hilbert_Curve
 
             down_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -774,14 +781,14 @@ namespace Hilbert_Curve
         {
             down_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -792,14 +799,14 @@ namespace Hilbert_Curve
 
             left_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -810,14 +817,14 @@ namespace Hilbert_Curve
 
             left_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -837,14 +844,14 @@ namespace Hilbert_Curve
         {
             n_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -855,14 +862,14 @@ namespace Hilbert_Curve
 
             bc_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -873,14 +880,14 @@ namespace Hilbert_Curve
 
             bc_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -899,14 +906,14 @@ namespace Hilbert_Curve
         {
             bc_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -917,14 +924,14 @@ namespace Hilbert_Curve
 
             n_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x + R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -935,14 +942,14 @@ namespace Hilbert_Curve
 
             n_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y - R;
-            ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -961,14 +968,14 @@ namespace Hilbert_Curve
         {
             u_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x - R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -979,14 +986,14 @@ namespace Hilbert_Curve
 
             c_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y - R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -997,14 +1004,14 @@ namespace Hilbert_Curve
 
             c_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x + R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -1024,14 +1031,14 @@ namespace Hilbert_Curve
         {
             c_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y - R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -1042,14 +1049,14 @@ namespace Hilbert_Curve
 
             u_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             x = x - R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -1060,14 +1067,14 @@ namespace Hilbert_Curve
 
             u_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-            t = t + R / s;                           //Period of time to move one R
+            t = t + (double)R / s;                           //Period of time to move one R
 
             y = y + R;
-            ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
+            ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
 
             op += x + ", " + y + "\n";
 
-            draw = t + " " + x + " " + y;
+            draw = Math.Round(t) + " " + x + " " + y;
 
             using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
             using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -1090,7 +1097,7 @@ namespace Hilbert_Curve
             // advances before each one, so every waypoint carries its arrival time.
             for (int i = 1; i <= 3; i++)
             {
-                t = t + res / speed;                 //Period of time to move one R
+                t = t + (double)res / speed;                 //Period of time to move one R
                 if (i == 1)
                     x = x - res;                     //Move West
                 else if (i == 2)
@@ -1098,11 +1105,11 @@ namespace Hilbert_Curve
                 else if (i == 3)
                     x = x + res;                     //Move East
 
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
 
                 // The drawing file is opened and closed for each waypoint, so the file on disk
                 // always holds every point written so far.
@@ -1122,9 +1129,8 @@ namespace Hilbert_Curve
         {
             for (int i = 1; i <= 3; i++)
             {
-                // This uses the same whole-second step as the other primitives, res / speed in
-                // integer division.
-                t = t + res / speed;
+                // This uses the same step time as the other primitives, res / speed.
+                t = t + (double)res / speed;
                 if (i == 1)
                     y = y - res;
                 else if (i == 2)
@@ -1132,11 +1138,11 @@ namespace Hilbert_Curve
                 else if (i == 3)
                     y = y + res;
 
-                ns2 += "$ns_ at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
+                ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
 
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -1154,7 +1160,7 @@ namespace Hilbert_Curve
         {
             for (int i = 1; i <= 3; i++)
             {
-                t = t + res / speed;
+                t = t + (double)res / speed;
                 if (i == 1)
                     y = y + res;
                 else if (i == 2)
@@ -1162,11 +1168,11 @@ namespace Hilbert_Curve
                 else if (i == 3)
                     y = y - res;
 
-                ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
+                ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
 
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))
@@ -1185,7 +1191,7 @@ namespace Hilbert_Curve
         {
             for (int i = 1; i <= 3; i++)
             {
-                t = t + res / speed;
+                t = t + (double)res / speed;
                 if (i == 1)
                     x = x + res;
                 else if (i == 2)
@@ -1193,11 +1199,11 @@ namespace Hilbert_Curve
                 else if (i == 3)
                     x = x - res;
 
-                ns2 += "$ns_ " + "at " + t + ".0 \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
+                ns2 += "$ns_ " + "at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + speed + ".0\"\n";
 
                 op += x + ", " + y + "\n";
 
-                draw = t + " " + x + " " + y;
+                draw = Math.Round(t) + " " + x + " " + y;
 
                 using (var stream = new FileStream(@".\Hilbert_Curve\Hilbert_Curve_Draw.txt", FileMode.Append))
                 using (var writer = new StreamWriter(stream, Encoding.UTF8))

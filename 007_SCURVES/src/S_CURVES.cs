@@ -52,7 +52,7 @@ namespace S_CURVES
 
             // Path length is (vs*n+1) half-circles of length pi*ra, plus the straight 1.5*R hops
             // between columns. For n=4, R=10, vs=3: 13*pi*5 + 2*15, about 234 m.
-            D =( vs * n + 1 ) * Math.PI * ra + (vs - 1) * (3 *R /2);
+            D =( vs * n + 1 ) * Math.PI * ra + (vs - 1) * (3 *R /2.0);
 
             // Simulation time is path length over speed, rounded to whole seconds. At s=2 the 234
             // m path gives 117 s. A zero speed makes this infinite or NaN.

@@ -42,16 +42,15 @@ namespace Z_CURVE
 			output.Text= output.Text + "Deployment Area = " + L +" x " + L + "  m^2\n\n";
 			output.Text= output.Text + "Number of Horizontal R Segments = " + nr + "\n\n";
 			op=op+x+", "+y+"\n";
-			// The starting point is built here but not written to the drawing file, so that file
-			// begins with the first move, not (1,1).
+			// The starting point is the first line of the drawing file, as it is of the table.
 			draw = (Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y));
 
-			// Opening with FileMode.Create truncates the drawing file so this run's appends start
-			// from empty; the writer body is left empty on purpose. The .\z_curve folder must
-			// already exist or this throws.
+			// Opening with FileMode.Create truncates the drawing file so this run's appends follow
+			// the starting point. The .\z_curve folder must already exist or this throws.
 			using (var stream = new FileStream(@".\z_curve\z_curve_Draw.txt", FileMode.Create))
 			using (StreamWriter w = new StreamWriter(stream, System.Text.Encoding.UTF8))
 				{
+				w.WriteLine(draw);
 			}
 				////////////////////////////////////////////////////////////// first level
 		

@@ -10,8 +10,9 @@ namespace SCAN
     /// </summary>
     public class SensorScanner
     {
-        private int nn = 0, n = 0, R = 0, L = 0, x = 1, y = 1, yv = 0, yh = 0, t = 0, vs = 0,
+        private int nn = 0, n = 0, R = 0, L = 0, x = 1, y = 1, yv = 0, yh = 0, vs = 0,
                     s, D = 0, stop = 0;
+        private double t = 0;
         private string op = "", ns2 = "", draw = "";
 
         public void RunScan(int nsensors, int aspeed, int NHR, int Resolution, System.Windows.Forms.Label output,
@@ -89,7 +90,7 @@ namespace SCAN
                     // The beacon is always the last node, index nn - 1.
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + (y + L) + ".0 " + s + ".0\"";
                     op += x + ", " + (y + L) + "\n";
-                    draw = t + " " + x + " " + (y + L);
+                    draw = System.Math.Round(t) + " " + x + " " + (y + L);
 
                     using (FileStream fs = new FileStream(@".\SCAN\SCAN.txt", FileMode.Create))
                     {
@@ -129,10 +130,10 @@ namespace SCAN
 
                     // The shift is issued once the previous vertical leg of length L has had time
                     // to finish, e.g. 40 / 2 = 20 s later.
-                    t += L / s;
+                    t += (double)L / s;
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + yv + ".0 " + s + ".0\"";
                     op += x + ", " + yv + "\n";
-                    draw = t + " " + x + " " + yv;
+                    draw = System.Math.Round(t) + " " + x + " " + yv;
 
                     using (FileStream fs = new FileStream(@".\SCAN\SCAN.txt", FileMode.Append))
                     {
@@ -153,10 +154,10 @@ namespace SCAN
                     }
 
                     // The vertical leg starts after the shift of length R, e.g. 10 / 2 = 5 s.
-                    t += R / s;
+                    t += (double)R / s;
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + yh + ".0 " + s + ".0\"";
                     op += x + ", " + yh + "\n";
-                    draw = t + " " + x + " " + yh;
+                    draw = System.Math.Round(t) + " " + x + " " + yh;
 
                     using (FileStream fs = new FileStream(@".\SCAN\SCAN.txt", FileMode.Append))
                     {
