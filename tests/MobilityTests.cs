@@ -94,6 +94,23 @@ namespace Simulator.Tests
 		}
 
 		[Fact]
+		public void Random_direction_speed_is_distance_over_the_whole_elapsed_time()
+		{
+			Directory.CreateDirectory("scenario");
+			// 2 min 10 s after the start, a node that has gone 1295 m and steps 5 more averages 10 m/s.
+			DateTime start = DateTime.Now.AddSeconds(-130.5);
+			var sensors = new M.Sensorlist(500, 500, new Random(7));
+			var sensor = new M.WirelessSensor(94, 100, 100, 50, 3, 4, 0, 1000) { distance = 1295 };
+			sensors.aSensors.Add(sensor);
+			sensors.Random_Direction_Update(1, 5, start, true, 3);
+			var anchors = new M.Anchorlist(500, 500, new Random(9));
+			var anchor = new M.Anchor(95, 100, 100, 50, 3, 4, 0, 1000) { distance = 1295 };
+			anchors.aAnchors.Add(anchor);
+			anchors.Random_Direction_Update(1, 5, start, true, 3);
+			Assert.Equal(new double[] { 10, 10 }, new[] { sensor.speed, anchor.speed });
+		}
+
+		[Fact]
 		public void Random_direction_heading_follows_the_quadrant_cases()
 		{
 			Directory.CreateDirectory("scenario");

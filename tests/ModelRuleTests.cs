@@ -87,11 +87,11 @@ namespace Simulator.Tests
 			Assert.Equal(320 / 38000.0 + 1e-6, delay.total_txtime(40, 38000, 300), 15);
 		}
 
-		static string Channel(ArrayList sensors, ArrayList anchors, int propagation)
+		static string Channel(ArrayList sensors, ArrayList anchors, int propagation, ArrayList stations = null)
 		{
 			Directory.CreateDirectory("channel");
 			File.Delete("channel/Trace.txt");
-			var stations = new ArrayList { new M.Base_Station(0, 20, 20, 250, 10000) };
+			stations = stations ?? new ArrayList { new M.Base_Station(0, 20, 20, 250, 10000) };
 			new M.WirelessChannel(0, ".\\channel", 50, 250, 50, sensors, stations, anchors, 0, propagation, 0.95, 4, 2.7, 512, 210, 40, 30);
 			return File.Exists("channel/Trace.txt") ? File.ReadAllText("channel/Trace.txt") : "";
 		}
@@ -107,6 +107,15 @@ namespace Simulator.Tests
 			Assert.Contains("S0  BSS0  -----  0  ACK  40", trace);
 			Assert.Empty(far.Slot);
 			Assert.DoesNotContain("S1", trace);
+
+			// A sensor out of the stations' reach wins no slot, so it sends no MAC packet to a
+			// neighbour, even when it is checked after one that won a slot.
+			var edge = new M.WirelessSensor(0, 190, 190, 50, 1000);
+			var beyond = new M.WirelessSensor(1, 215, 215, 50, 1000);
+			Channel(new ArrayList { beyond, edge }, new ArrayList(), 0);
+			Assert.Single(edge.Slot);
+			Assert.Single(beyond.sConnection);
+			Assert.Empty(edge.sConnection);
 		}
 
 		[Fact]
@@ -132,9 +141,15 @@ namespace Simulator.Tests
 		{
 			var hot = new M.WirelessSensor(0, 60, 60, 50, 1000) { temperature = 30 };
 			var mild = new M.WirelessSensor(1, 70, 70, 50, 1000) { temperature = 29 };
-			string trace = Channel(new ArrayList { hot, mild }, new ArrayList(), 0);
+			var hotter = new M.WirelessSensor(2, 80, 80, 50, 1000) { temperature = 35 };
+			var station = new M.Base_Station(0, 20, 20, 250, 10000);
+			var sensors = new ArrayList { hot, mild, hotter };
+			string trace = Channel(sensors, new ArrayList(), 0, new ArrayList { station });
 			Assert.Contains("S0  BSS0  -----  1  Alarm  512", trace);
 			Assert.DoesNotContain("S1  BSS0  -----  1  Alarm", trace);
+			// Every alarm of the round reaches the station's routing.
+			new M.Routing(sensors, new ArrayList { station });
+			Assert.Equal(new[] { 2, 0 }, station.bpkts.Cast<M.Packet>().Select(p => p.ID));
 		}
 	}
 }

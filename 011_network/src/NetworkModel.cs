@@ -350,13 +350,12 @@ namespace network
 					// Distance adds the truncated Euclidean step length. For example, dx=3, dy=4
 					// adds 5.
 					n.distance+=(int)Math.Sqrt(n.dx*n.dx+n.dy*n.dy);
-					// Within the first minute, speed is total distance over elapsed seconds.
-					// Otherwise the divisor is Seconds+60, which also avoids dividing by zero at
-					// second 0.
+					// Speed is total distance over elapsed seconds. At second 0 the divisor is
+					// 60, which avoids dividing by zero.
 					if(span.Minutes==0 && span.Seconds!=0)
 						n.speed=n.distance/span.Seconds;
 					else
-						n.speed=n.distance/(span.Seconds+60);
+						n.speed=n.distance/(elapsed==0?60:elapsed);
 					if(generate_scenario)
 					{
 						//Do not go out of the field
@@ -839,7 +838,7 @@ namespace network
 					if(span.Minutes==0 && span.Seconds!=0)
 						n.speed=n.distance/span.Seconds;
 					else
-						n.speed=n.distance/(span.Seconds+60);
+						n.speed=n.distance/(elapsed==0?60:elapsed);
 					if(generate_scenario)
 					{
 						//Do not go out of the field
@@ -1792,6 +1791,13 @@ namespace network
 				Packet pkt=new Packet();
 				int min_slot=-1;
 				int max_slot=-1;
+				// The stations' connection and packet lists start anew each round, so every alarm
+				// of the round reaches routing.
+				foreach(Base_Station BSS in aBase_Stations)
+				{
+					BSS.BSS_Connections=new ArrayList();
+					BSS.bpkts=new ArrayList();
+				}
 				//--------------------------------------------------------------------
 				// SENSOR NODE TO BASE STATION: ASK FOR CONNECTION
 				//--------------------------------------------------------------------
@@ -1808,11 +1814,6 @@ namespace network
 						{			
 							float distance=(float)Math.Sqrt(Math.Pow(BSS.x-tx_sensor.x,2)+Math.Pow(BSS.y-tx_sensor.y,2));
 									
-							// The station's connection and packet lists are cleared each time a
-							// sensor is checked against it. Only connections added after the
-							// station's last reset survive the loop.
-							BSS.BSS_Connections=new ArrayList();
-							BSS.bpkts=new ArrayList();
 							//Delay at tx_node
 							tx_sensor.rcvtime=delay.total_txtime(negotiation_pkt,BSS.data_rate,distance);
 							
@@ -1999,11 +2000,12 @@ namespace network
 						{
 							if(rx_sensor.ResidualEnergy>0 && tx_sensor.ResidualEnergy>0)
 							{
+								min_slot=-1;
 								foreach(Slot s in tx_sensor.Slot)
 								{
-									// After this loop, min_slot holds the sender's last slot. A
-									// MAC exchange happens only when it equals now, meaning the
-									// sender won a slot this round.
+									// After this loop, min_slot holds the sender's last slot, or
+									// -1 if it has none. A MAC exchange happens only when it
+									// equals now, meaning the sender won a slot this round.
 									min_slot=s.slot;
 								}
 								float distance=(float)Math.Sqrt(Math.Pow(tx_sensor.x-rx_sensor.x,2)+Math.Pow(tx_sensor.y-rx_sensor.y,2));
