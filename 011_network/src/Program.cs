@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace network
@@ -11,6 +12,10 @@ namespace network
 		[STAThread]
 		static void Main()
 		{
+			// The planners' scripts and sheets and the simulation's traces write numbers with a
+			// '.' decimal point whatever the system's locale, as their readers expect.
+			CultureInfo.DefaultThreadCurrentCulture=CultureInfo.InvariantCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture=CultureInfo.InvariantCulture;
 			Application.EnableVisualStyles();
 			Application.Run(new Form1());
 		}
