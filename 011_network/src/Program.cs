@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace network
@@ -15,7 +16,7 @@ namespace network
 			// The planners' scripts and sheets and the simulation's traces write numbers with a
 			// '.' decimal point whatever the system's locale, as their readers expect.
 			CultureInfo.DefaultThreadCurrentCulture=CultureInfo.InvariantCulture;
-			System.Threading.Thread.CurrentThread.CurrentCulture=CultureInfo.InvariantCulture;
+			Thread.CurrentThread.CurrentCulture=CultureInfo.InvariantCulture;
 			Application.EnableVisualStyles();
 			Application.Run(new Form1());
 		}
