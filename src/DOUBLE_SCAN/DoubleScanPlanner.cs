@@ -52,7 +52,7 @@ namespace DOUBLE_SCAN
 			D=Ls*L+Rs*R;
 			// Integer division drops the remainder, so with D=272 and s=5 the run time is 54 s. A
 			// zero s throws here.
-			stop=(int)D/s;
+			stop=D/s;
 		
 			output.Text=output.Text+"Deployment Area = "+L+" x "+L+"  m^2\n\n";
 			output.Text=output.Text+"Length of Vertical Segment L = "+L+"  m\n\n";
@@ -186,9 +186,9 @@ namespace DOUBLE_SCAN
 			t=t+(L/s);
 			x=x+R/4;
 			if((L/R+1)%2==0)
-				y=(int)(yh+R/4);
+				y=yh+R/4;
 			else
-				y=(int)(yh-R/4);
+				y=yh-R/4;
 			
 			ns2="$ns_ at "+t+".0 \"$node_("+(nn-1)+") setdest "+x+".0 "+y+".0 "+s+".0\"";
 			op=op+x+", "+y+"\n";

@@ -33,13 +33,12 @@ namespace H_Curves
         public void H_Curves(int nsensors, int aspeed, int NHR, int Resolution, System.Windows.Forms.Label output, System.Windows.Forms.ProgressBar progress, System.Windows.Forms.TextBox Simulation_Duration)
         {
             nn = nsensors;
-            s = (double)aspeed;
+            s = aspeed;
             R = Resolution;
             n = NHR;
 
 
-            System.Windows.Forms.Label output1 = output;
-            output1.Text = output1.Text + "Deployment Area = " + (n * R) + " x " + (n * R) + "  m^2\n\n";
+            output.Text = output.Text + "Deployment Area = " + (n * R) + " x " + (n * R) + "  m^2\n\n";
 
             using (var fs = new System.IO.FileStream(".\\H_Curves\\Speed.txt", System.IO.FileMode.Create))
             using (var sw = new System.IO.StreamWriter(fs, System.Text.Encoding.UTF8))

@@ -43,14 +43,14 @@ namespace Hexagon
 			R = Resolution;
 			// Field width is the outermost hexagon's width of 2nR. With n = 2 and R = 10 this is
 			// 40, and the height is Round(1.732 * 20) = 35.
-			Lh = (double)(2 * n * R);
-			Lv = Math.Round(Math.Sqrt(3.0) * (double)n * (double)R);
+			Lh = 2 * n * R;
+			Lv = Math.Round(Math.Sqrt(3.0) * n * R);
 			// Level k adds one outward step plus six sides of k steps, which is 6k + 1 segments of
 			// length R. With n = 2 and R = 10, D = (7 + 13) * 10 = 200.
 			int num = 1;
 			while (num <= n)
 			{
-				D += (double)((6 * num + 1) * R);
+				D += (6 * num + 1) * R;
 				num++;
 			}
 			// Run time is route length over speed, so a speed of zero gives infinity or NaN here.
@@ -124,8 +124,8 @@ namespace Hexagon
 			}
 			hexagon_level(n - 1, ref x, ref y, R, s, ref t, ref ns2, ref op, ref draw, nn);
 			// Steps up-left onto the next ring before tracing its six sides.
-			x -= (double)R / 2.0;
-			y += Math.Sqrt(3.0) * (double)R / 2.0;
+			x -= R / 2.0;
+			y += Math.Sqrt(3.0) * R / 2.0;
 			// The last node index (nn - 1) is the one being moved.
 			ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 			op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -137,12 +137,12 @@ namespace Hexagon
 			}
 			// Every segment is length R at speed s, so each waypoint is timed R / s after the
 			// previous one.
-			t += (double)R / s;
+			t += R / s;
 			// The six loops trace the sides in turn: right, down-right, down-left, left, up-left
 			// and up-right, with n steps each.
 			for (int i = 1; i <= n; i++)
 			{
-				x += (double)R;
+				x += R;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
@@ -151,12 +151,12 @@ namespace Hexagon
 					using StreamWriter streamWriter2 = new StreamWriter(stream2, Encoding.UTF8);
 					streamWriter2.WriteLine(draw);
 				}
-				t += (double)R / s;
+				t += R / s;
 			}
 			for (int j = 1; j <= n; j++)
 			{
-				x += (double)R / 2.0;
-				y -= Math.Sqrt(3.0) * (double)R / 2.0;
+				x += R / 2.0;
+				y -= Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
@@ -165,12 +165,12 @@ namespace Hexagon
 					using StreamWriter streamWriter3 = new StreamWriter(stream3, Encoding.UTF8);
 					streamWriter3.WriteLine(draw);
 				}
-				t += (double)R / s;
+				t += R / s;
 			}
 			for (int k = 1; k <= n; k++)
 			{
-				x -= (double)R / 2.0;
-				y -= Math.Sqrt(3.0) * (double)R / 2.0;
+				x -= R / 2.0;
+				y -= Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
@@ -179,11 +179,11 @@ namespace Hexagon
 					using StreamWriter streamWriter4 = new StreamWriter(stream4, Encoding.UTF8);
 					streamWriter4.WriteLine(draw);
 				}
-				t += (double)R / s;
+				t += R / s;
 			}
 			for (int l = 1; l <= n; l++)
 			{
-				x -= (double)R;
+				x -= R;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
@@ -192,12 +192,12 @@ namespace Hexagon
 					using StreamWriter streamWriter5 = new StreamWriter(stream5, Encoding.UTF8);
 					streamWriter5.WriteLine(draw);
 				}
-				t += (double)R / s;
+				t += R / s;
 			}
 			for (int m = 1; m <= n; m++)
 			{
-				x -= (double)R / 2.0;
-				y += Math.Sqrt(3.0) * (double)R / 2.0;
+				x -= R / 2.0;
+				y += Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
@@ -206,12 +206,12 @@ namespace Hexagon
 					using StreamWriter streamWriter6 = new StreamWriter(stream6, Encoding.UTF8);
 					streamWriter6.WriteLine(draw);
 				}
-				t += (double)R / s;
+				t += R / s;
 			}
 			for (int num = 1; num <= n; num++)
 			{
-				x += (double)R / 2.0;
-				y += Math.Sqrt(3.0) * (double)R / 2.0;
+				x += R / 2.0;
+				y += Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
@@ -220,7 +220,7 @@ namespace Hexagon
 					using StreamWriter streamWriter7 = new StreamWriter(stream7, Encoding.UTF8);
 					streamWriter7.WriteLine(draw);
 				}
-				t += (double)R / s;
+				t += R / s;
 			}
 		}
 	}

@@ -129,16 +129,13 @@ namespace Hilbert_Curve
                 progress.Value = 0;
                 progress.Maximum = progressMax;
                 progress.Step = 1;
-                bool pvalue = false;
 
                 progress.PerformStep();
                 // Every helper takes the position, time and output strings by ref, so each call
                 // continues exactly where the previous move ended.
                 bc_curve(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                pvalue = true;
-                if (pvalue)
-                    progress.Value = (int)progressMax;
+                progress.Value = progressMax;
             }
 
             // Level 2 is one right_shape: four primitives joined by three single moves, giving 15
@@ -149,16 +146,12 @@ namespace Hilbert_Curve
                 progress.Value = 0;
                 progress.Maximum = progressMax;
                 progress.Step = 1;
-                bool pvalue = false;
 
                 progress.PerformStep();
 
                 right_shape(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                pvalue = true;    
-                
-                if (pvalue)
-                    progress.Value = (int)progressMax;
+                progress.Value = progressMax;
             }
 
             // Level 3 is one q4_figure: four shapes and three joining moves, giving 4 * 15 + 3 =
@@ -169,7 +162,6 @@ namespace Hilbert_Curve
                 progress.Value = 0;
                 progress.Maximum = progressMax;
                 progress.Step = 1;
-                bool pvalue = false;
 
                 // The progress bar only has a coarse step before the work. It is forced to 100
                 // when the figure is done, whatever was reached before.
@@ -177,10 +169,7 @@ namespace Hilbert_Curve
 
                 q4_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
 
-                pvalue = true;
-
-                if (pvalue)
-                    progress.Value = (int)progressMax;
+                progress.Value = progressMax;
             }
 
             // Level 4 is four level-3 figures (q3, q4, q4, q2) joined by three single moves (east,
@@ -191,7 +180,6 @@ namespace Hilbert_Curve
                 progress.Value = 0;
                 progress.Maximum = progressMax;
                 progress.Step = 1;
-                bool pvalue = false;
 
                 progress.Increment(10);
 
@@ -202,7 +190,7 @@ namespace Hilbert_Curve
                 t += (double)R / s;                           //Period of time to move one R
 
                 x += R;
-                // The drone is node nn - 1, the last index when nodes are numbered from 0 and the
+                // The anchor is node nn - 1, the last index when nodes are numbered from 0 and the
                 // sensors come first. setdest gives the target x, y and speed in the
                 // movement-script format the simulator reads.
                 ns2 += "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + ".0 " + y + ".0 " + s + ".0\"\n";
@@ -257,10 +245,7 @@ namespace Hilbert_Curve
                 // The q2 figure ends the level-4 path. It is followed by no joining move.
                 q2_figure(ref x, ref y, ref t, ref R, ref s, ref op, ref ns2, nn, ref draw);
                 progress.Increment(30);
-                pvalue = true;
-
-                if (pvalue)
-                    progress.Value = (int)progressMax;
+                progress.Value = progressMax;
 
             }
 
@@ -274,7 +259,6 @@ namespace Hilbert_Curve
                 progress.Value = 0;
                 progress.Maximum = progressMax;
                 progress.Step = 1;
-                bool pvalue = false;
                 // The sixteen increments add up to 15 * 7 + 5 = 110, above the maximum of 100.
                 // ProgressBar.Increment clamps at Maximum, and the bar is set to 100 afterwards
                 // anyway.
@@ -556,10 +540,7 @@ namespace Hilbert_Curve
 
                 
 
-                pvalue = true;
-
-                if (pvalue)
-                    progress.Value = (int)progressMax;
+                progress.Value = progressMax;
             }
 
             //Logs
@@ -1088,7 +1069,7 @@ namespace Hilbert_Curve
         }
 
         /// <summary>
-        /// Three moves of res: west, south, east. The drone ends one res south of where it started.
+        /// Three moves of res: west, south, east. The anchor ends one res south of where it started.
         /// With res = 10 from (21, 21) it visits (11, 21), (11, 11), (21, 11).
         /// </summary>
         void c_curve(ref int x, ref int y,  ref double t, ref int res, ref int speed, ref string op, ref string ns2, int nn, ref string draw)
@@ -1123,7 +1104,7 @@ namespace Hilbert_Curve
         }
 
         /// <summary>
-        /// Three moves of res: south, west, north. The drone ends one res west of where it started.
+        /// Three moves of res: south, west, north. The anchor ends one res west of where it started.
         /// </summary>
         void u_curve(ref int x, ref int y, ref double t, ref int res, ref int speed, ref string op, ref string ns2, int nn, ref string draw)
         {
@@ -1154,7 +1135,7 @@ namespace Hilbert_Curve
         }
 
         /// <summary>
-        /// Three moves of res: north, east, south. The drone ends one res east of where it started.
+        /// Three moves of res: north, east, south. The anchor ends one res east of where it started.
         /// </summary>
         void n_curve(ref int x, ref int y, ref double t, ref int res, ref int speed, ref string op, ref string ns2, int nn, ref string draw)
         {
@@ -1184,7 +1165,7 @@ namespace Hilbert_Curve
         }
 
         /// <summary>
-        /// Three moves of res: east, north, west. The drone ends one res north of where it started.
+        /// Three moves of res: east, north, west. The anchor ends one res north of where it started.
         /// This is also the whole level-1 path.
         /// </summary>
         void bc_curve(ref int x, ref int y, ref double t, ref int res, ref int speed, ref string op, ref string ns2, int nn, ref string draw)

@@ -45,8 +45,6 @@ namespace SCAN
                 using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
                 {
                     sw.WriteLine(output.Text);
-
-                    sw.Dispose();
                 }
             }
 
@@ -55,8 +53,6 @@ namespace SCAN
                 using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
                 {
                     sw.WriteLine(stop);
-
-                    sw.Dispose();
                 }
             }
 
@@ -65,8 +61,6 @@ namespace SCAN
                 using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
                 {
                     sw.WriteLine(aspeed);
-
-                    sw.Dispose();
                 }
             }
 
@@ -97,8 +91,6 @@ namespace SCAN
                         using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
                         {
                             sw.WriteLine(ns2);
-
-                            sw.Dispose();
                         }
                     }
 
@@ -140,8 +132,6 @@ namespace SCAN
                         using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
                         {
                             sw.WriteLine(ns2);
-
-                            sw.Dispose();
                         }
                     }
 
@@ -164,8 +154,6 @@ namespace SCAN
                         using (StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.UTF8))
                         {
                             sw.WriteLine(ns2);
-
-                            sw.Dispose();
                         }
                     }
 
@@ -184,8 +172,6 @@ namespace SCAN
             {
                 sw.WriteLine("X,SCAN");
                 sw.WriteLine(op);
-
-                sw.Dispose();
             }
         }
     }

@@ -66,27 +66,24 @@ namespace SPIRAL
             {
 
                 tr.WriteLine(output.Text);
-                tr.Dispose();
             }
             using (FileStream file = new FileStream(@".\SPIRAL\STime.txt", FileMode.Create))
             using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8))
                 {
                     tr.WriteLine(Math.Round(stop));
-                    tr.Dispose();
-                };
+                }
             using (FileStream file = new FileStream(@".\SPIRAL\Speed.txt", FileMode.Create))
             using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8))
             {
                 tr.WriteLine(aspeed);
-                tr.Dispose();
-            };
+            }
             
             double x2 = 0, y2 = 0, pathlength = 0;
             // These two files are emptied here because the loop only appends to them.
             using (FileStream file = new FileStream(@".\SPIRAL\SPIRAL_DRAW.txt", FileMode.Create))
-            using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { };
+            using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { }
             using (FileStream file = new FileStream(@".\SPIRAL\SPIRAL.txt", FileMode.Create))
-            using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { };
+            using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { }
            
             // At 0.01 rad per step, 100*thetaf is about the number of loop passes.
             progress.Maximum = (int)Math.Round(100 * thetaf);
@@ -117,17 +114,17 @@ namespace SPIRAL
                 op = op + Math.Round(x) + ", " + Math.Round(y)  + "\n";
                 draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
                 using (FileStream file = new FileStream(@".\SPIRAL\SPIRAL_DRAW.txt", FileMode.Append))
-                using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { tr.WriteLine(draw); tr.Dispose(); };
+                using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { tr.WriteLine(draw); }
                 
                
                 using (FileStream file = new FileStream(@".\SPIRAL\SPIRAL.txt", FileMode.Append))
-                using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { tr.WriteLine(ns2); };
+                using (StreamWriter tr = new StreamWriter(file, Encoding.UTF8)) { tr.WriteLine(ns2); }
 
                 // This keeps the point so the next step can measure the segment length from it.
                 x2 = x;
                 y2 = y;
             }
-            using (StreamWriter sr = new StreamWriter(@".\SPIRAL\SPIRAL.xls", false, Encoding.UTF8)) { sr.WriteLine("X,SPIRAL"); sr.WriteLine(op); }
+            using (StreamWriter tr = new StreamWriter(@".\SPIRAL\SPIRAL.xls", false, Encoding.UTF8)) { tr.WriteLine("X,SPIRAL"); tr.WriteLine(op); }
 
 
         }

@@ -120,7 +120,6 @@ namespace S_CURVES
             progress.Value = 0; //set value = 0
             progress.Maximum = max; //set maximum 
             progress.Step = 1;//set step = 1
-            bool ex = false;
             progress.PerformStep();
 
             //ROUND TOP LEFT CORNER
@@ -138,9 +137,9 @@ namespace S_CURVES
             {
                 progress.Increment(10);
 
-                double I = T * Math.PI / 180;
-                x = ra + ra * Math.Cos(I) + 1;
-                y = ra + ra * Math.Sin(I) + 1;
+                double radians = T * Math.PI / 180;
+                x = ra + ra * Math.Cos(radians) + 1;
+                y = ra + ra * Math.Sin(radians) + 1;
 
                 // Time advances before the point is written here, while the closing arcs and the
                 // curve helpers write first and advance after.
@@ -219,9 +218,9 @@ namespace S_CURVES
                 while (T < 180)
                 {
                     progress.Increment(1);
-                    double I = T * Math.PI / 180;
-                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(I) + 1;
-                    y = (vL - ra) + ra * Math.Sin(I) + 1;
+                    double radians = T * Math.PI / 180;
+                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(radians) + 1;
+                    y = (vL - ra) + ra * Math.Sin(radians) + 1;
 
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -253,9 +252,9 @@ namespace S_CURVES
                 while (T > 180)
                 {
                     progress.Increment(1);
-                    double I = T * Math.PI / 180;
-                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(I) + 1;
-                    y = ra + ra * Math.Sin(I) + 1;
+                    double radians = T * Math.PI / 180;
+                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(radians) + 1;
+                    y = ra + ra * Math.Sin(radians) + 1;
 
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -288,9 +287,9 @@ namespace S_CURVES
                 while (T < 360)
                 {
                     progress.Increment(1);
-                    double I = T * Math.PI / 180;
-                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(I) + 1;
-                    y = ra + ra * Math.Sin(I) + 1;
+                    double radians = T * Math.PI / 180;
+                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(radians) + 1;
+                    y = ra + ra * Math.Sin(radians) + 1;
 
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -322,9 +321,9 @@ namespace S_CURVES
                 while (T > 0)
                 {
                     progress.Increment(1);
-                    double I = T * Math.PI / 180;
-                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(I) + 1;
-                    y = vL - ra + ra * Math.Sin(I) + 1;
+                    double radians = T * Math.PI / 180;
+                    x = 3 * (vs - 1) * ra + ra + ra * Math.Cos(radians) + 1;
+                    y = vL - ra + ra * Math.Sin(radians) + 1;
 
                     ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                     op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -360,9 +359,7 @@ namespace S_CURVES
             // ProgressBar.Increment clamps at Maximum, so this fills the bar to the end however
             // far the loops got.
             progress.Increment(max - progress.Value);
-            ex = true;
-            if (ex == true)
-                progress.Value = max;
+            progress.Value = max;
 
         }
 
@@ -387,9 +384,9 @@ namespace S_CURVES
                     t = t - (r /s);
                     t = t + ( 3 * radius / s);
                 }
-                double I = T * Math.PI / 180;
-                x = 3 * j * radius + radius + radius * Math.Cos(I) + 1;
-                y = i * radius + radius * Math.Sin(I) + 1;
+                double radians = T * Math.PI / 180;
+                x = 3 * j * radius + radius + radius * Math.Cos(radians) + 1;
+                y = i * radius + radius * Math.Sin(radians) + 1;
 
                 ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -424,9 +421,9 @@ namespace S_CURVES
 
             for ( double T = 270 ; T > 90  ; --T )
             {
-                double I = T * Math.PI / 180;
-                x = 3 * j * radius + radius + radius * Math.Cos(I) + 1;
-                y = ( i + 2 ) * radius + radius * Math.Sin(I) + 1;
+                double radians = T * Math.PI / 180;
+                x = 3 * j * radius + radius + radius * Math.Cos(radians) + 1;
+                y = ( i + 2 ) * radius + radius * Math.Sin(radians) + 1;
 
                 ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -468,9 +465,9 @@ namespace S_CURVES
                     t = t - (r/s);
                     t = t + ( 3 * radius /s);
                 }
-                double I = T * Math.PI / 180;
-                x = 3 * j * radius + radius + radius * Math.Cos(I) + 1;
-                y = vL - i * radius + radius * Math.Sin(I) + 1;
+                double radians = T * Math.PI / 180;
+                x = 3 * j * radius + radius + radius * Math.Cos(radians) + 1;
+                y = vL - i * radius + radius * Math.Sin(radians) + 1;
 
                 ns2 = "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"";
                 op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
@@ -508,9 +505,9 @@ namespace S_CURVES
 
             for (double T = 90; T < 270; ++T)
             {
-                double I = T * Math.PI / 180;
-                x = 3 * j * radius + radius + radius * Math.Cos(I) + 1;
-                y = vL - ( i + 2 ) * radius + radius * Math.Sin(I) + 1;
+                double radians = T * Math.PI / 180;
+                x = 3 * j * radius + radius + radius * Math.Cos(radians) + 1;
+                y = vL - ( i + 2 ) * radius + radius * Math.Sin(radians) + 1;
 
                 // This command ends with an extra newline, so in the command file each line from
                 // this helper is followed by an empty line.

@@ -33,18 +33,18 @@ namespace SensorDeployment
 		private double y = 1;
 		
         /// <summary>
-        /// The inputs are truncated to whole numbers. A speed of zero makes every leg time and the
-        /// simulation time infinite, because they divide by s.
+        /// A speed of zero makes every leg time and the simulation time infinite, because they
+        /// divide by s.
         /// </summary>
         public void Generate(int nsensors,int aspeed,int NHR,int Resolution,Label output,ProgressBar progress,TextBox Simulation_Duration)
         {
-            nn = (int)nsensors;
-            s = (int)aspeed;
-            nr = (int)NHR;
-            R = (int)Resolution;
+            nn = nsensors;
+            s = aspeed;
+            nr = NHR;
+            R = Resolution;
             // This is the row spacing, √3·R/2. Example: R = 10 gives vs ≈ 8.66, so L =
             // round(4·8.66) = 35 for one row and round(6·8.66) = 52 otherwise.
-            vs = (double)(Math.Sqrt(3) * R) / 2.0;
+            vs = Math.Sqrt(3) * R / 2.0;
 
             if (nr == 1)
             {
@@ -228,19 +228,16 @@ namespace SensorDeployment
     	using (StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8))
     	{
         	streamWriter.WriteLine(output.Text);
-        	streamWriter.Dispose();
     	}
             using (FileStream fileStream = new FileStream(@".\TGS\STime.txt", FileMode.Create))
     	using (StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8))
     	{
         	streamWriter.WriteLine(Math.Round(stop));
-        	streamWriter.Dispose();
     	}
             using (FileStream fileStream = new FileStream(@".\TGS\Speed.txt", FileMode.Create))
     	using (StreamWriter streamWriter = new StreamWriter(fileStream, Encoding.UTF8))
     	{
         	streamWriter.WriteLine(aspeed);
-        	streamWriter.Dispose();
     	}
 			// Every command targets node nn-1, the last node index, in the form "$ns_ at t
 			// "$node_(k) setdest x y s.0"". The speed is an integer with ".0" added to it.

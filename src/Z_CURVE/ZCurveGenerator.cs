@@ -374,21 +374,18 @@ namespace Z_CURVE
                     // The results file holds the same text as the label, including text from
                     // earlier runs that was already in the label.
                     w.WriteLine(output.Text);
-					w.Dispose();
 				}
 
             using (var stream = new FileStream(@".\z_curve\STime.txt", FileMode.Create))
                 using (StreamWriter w = new StreamWriter(stream, System.Text.Encoding.UTF8))
                     {
                     w.WriteLine(Math.Round(stop));
-					w.Dispose();
 				}
 
             using (var stream = new FileStream(@".\z_curve\Speed.txt", FileMode.Create))
                 using (StreamWriter w = new StreamWriter(stream, System.Text.Encoding.UTF8))
                     {
                     w.WriteLine(aspeed);
-					w.Dispose();
 				}
 
             //save ns2 file
