@@ -1061,8 +1061,8 @@ namespace network
 		/// </summary>
 		public class Rand 
 		{
-			private long c;
-			private bool f;
+			private long seed;
+			private bool randomNextSeed;
 			public Rand()
 			{
 				Seed=0;
@@ -1082,22 +1082,22 @@ namespace network
 			{
 				get
 				{
-					return this.c;
+					return this.seed;
 				}
 				set
 				{
-					this.c=value;
+					this.seed=value;
 				}
 			}		
 			public bool RandomNextSeed 
 			{
 				get 
 				{
-					return f;
+					return randomNextSeed;
 				}
 				set 
 				{
-					f=value;
+					randomNextSeed=value;
 				}
 			}
 
@@ -1125,7 +1125,7 @@ namespace network
 				get
 				{ 
 					int r;
-					r=(int)computeRandom();
+					r=computeRandom();
 					// The low bit decides the sign. The value is negated before the cast to short.
 					return ((r&1)==0)?(short)-r:(short)r;
 				}
@@ -1135,7 +1135,7 @@ namespace network
 				get
 				{ 
 					int r;
-					r=(int)computeRandom();
+					r=computeRandom();
 					return (ushort)r;
 				}
 			}
@@ -1183,7 +1183,7 @@ namespace network
 				get
 				{ 
 					// The absolute value is divided by long.MaxValue to map into 0..1.
-					double r=(double)this.NextLong;
+					double r=this.NextLong;
 					r=(r<0)?-r:r;
 					r/=long.MaxValue;
 					return (r<0)?((r>1)?1:0):r;
@@ -1193,11 +1193,11 @@ namespace network
 		
 			public byte NextFlat_Byte(byte min,byte max)
 			{
-				return (byte)this.NextFlat_Int((int)min,(int)max);
+				return (byte)this.NextFlat_Int(min,max);
 			}
 			public int NextFlat_Int(int min,int max)
 			{
-				return (int)this.NextFlat_Float((float)min,(float)max);
+				return (int)this.NextFlat_Float(min,max);
 			}
 			/// <summary>
 			/// The bound order is not checked. With max&lt;min, d is negative and the result still
@@ -1207,13 +1207,13 @@ namespace network
 			{
 				float d=max-min;
 				float m=(max<min)?max:min;
-				return (float)(m+d*this.NextFloat);
+				return m+d*this.NextFloat;
 			}
 			public double NextFlat_Double(double min,double max)
 			{
 				double d=max-min;
 				double m=(max<min)?max:min;
-				return (double)(m+d*this.NextDouble);
+				return m+d*this.NextDouble;
 			}	
 
 			/// <summary>
@@ -1243,7 +1243,7 @@ namespace network
 				int max=ave+sg3;
 				for(int n=0;n<loopcount;n++)
 					total+=this.NextFlat_Int(min,max);
-				return (int)(total/loopcount);
+				return total/loopcount;
 			}
 			public float NextGuass_Float(float ave,float sigma)
 			{
@@ -1254,7 +1254,7 @@ namespace network
 				float max=ave+sg3;
 				for(int n=0;n<loopcount;n++)
 					total+=this.NextFlat_Float(min,max);
-				return (float)(total/loopcount);
+				return total/loopcount;
 			}
 			public double NextGuass_Double(double ave,double sigma)
 			{
@@ -1265,7 +1265,7 @@ namespace network
 				double max=ave+sg3;
 				for(int n=0;n<loopcount;n++)
 					total+=this.NextFlat_Double(min,max);
-				return (double)(total/loopcount);
+				return total/loopcount;
 			}		
 	
 			
@@ -1306,7 +1306,7 @@ namespace network
 					r=r ^(r>> 11);
 
 				}
-				return (ushort)(r & (long)0xffff);
+				return (ushort)(r & 0xffff);
 			}
 		}
 
@@ -1350,7 +1350,7 @@ namespace network
 				{
 					// The seed is per sensor id plus the clock, so sensors created in the same
 					// tick still differ by id.
-					rand=new Rand((long)(s.ID+(int)DateTime.Now.Ticks),true);
+					rand=new Rand(s.ID+(int)DateTime.Now.Ticks,true);
 					nt=rand.NextGuass_Double(avg_temp,std_dev);
 					// Temperatures are stored as whole non-negative degrees. The absolute value
 					// guards against negative draws.
@@ -1784,13 +1784,13 @@ namespace network
 			/// </summary>
 			public void send(ArrayList asensor,ArrayList aBase_Stations,ArrayList aAnchors)
 			{
-				Trace channel=new Trace();
+				Trace trace=new Trace();
 				Delay delay=new Delay();
 				Propagation_Model p=new Propagation_Model();
 				Battery battery=new Battery();
 				Packet pkt=new Packet();
-				int min_slot=-1;
-				int max_slot=-1;
+				int sender_slot=-1;
+				int anchor_slot=-1;
 				// The stations' connection and packet lists start anew each round, so every alarm
 				// of the round reaches routing.
 				foreach(Base_Station BSS in aBase_Stations)
@@ -1867,17 +1867,17 @@ namespace network
 									// each log shows the new value.
 									pkt.Sequence_BSS(BSS);
 									battery.Decrease_Tx_Energy_BSS(BSS,total_txtime,BSS.TransmitPower);
-									channel.Communication_Trace(path,"s",now,"BSS"+BSS.id,"S"+tx_sensor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,BSS.ResidualEnergy);
+									trace.Communication_Trace(path,"s",now,"BSS"+BSS.id,"S"+tx_sensor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,BSS.ResidualEnergy);
 									   
 									battery.Decrease_Rcv_Energy(tx_sensor,tx_sensor.rcvtime,ReceivePower);
-									channel.Communication_Trace(path,"r",now+tx_sensor.rcvtime,"BSS"+BSS.id,"S"+tx_sensor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,tx_sensor.ResidualEnergy);
+									trace.Communication_Trace(path,"r",now+tx_sensor.rcvtime,"BSS"+BSS.id,"S"+tx_sensor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,tx_sensor.ResidualEnergy);
 
 									pkt.Sequence_Sensor(tx_sensor);
 									battery.Decrease_Tx_Energy(tx_sensor,total_txtime_2,TransmitPower);
-									channel.Communication_Trace(path,"s",now+tx_sensor.rcvtime+total_txtime_2,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"ACK",Ack_pkt,tx_sensor.ResidualEnergy);
+									trace.Communication_Trace(path,"s",now+tx_sensor.rcvtime+total_txtime_2,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"ACK",Ack_pkt,tx_sensor.ResidualEnergy);
 									   
 									battery.Decrease_Rcv_Energy_BSS(BSS,BSS.rcvtime,BSS.ReceivePower);
-									channel.Communication_Trace(path,"r",now+tx_sensor.rcvtime+total_txtime_2+BSS.rcvtime,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"ACK",Ack_pkt,BSS.ResidualEnergy);
+									trace.Communication_Trace(path,"r",now+tx_sensor.rcvtime+total_txtime_2+BSS.rcvtime,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"ACK",Ack_pkt,BSS.ResidualEnergy);
 
 									//Send Alarm
 									if(tx_sensor.temperature>=max_temperature)
@@ -1886,17 +1886,17 @@ namespace network
 										double total_txtime_3=delay.txtime(Pkt_size, Data_Rate);
 										battery.Decrease_Tx_Energy(tx_sensor,total_txtime_3,TransmitPower);
 										
-										channel.Communication_Trace(path,"s",now+tx_sensor.rcvtime+total_txtime_3+BSS.rcvtime+total_txtime_3,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"Alarm",Pkt_size,tx_sensor.ResidualEnergy);
-										double ttt=now+tx_sensor.rcvtime+total_txtime_3+BSS.rcvtime+total_txtime_3;
+										trace.Communication_Trace(path,"s",now+tx_sensor.rcvtime+total_txtime_3+BSS.rcvtime+total_txtime_3,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"Alarm",Pkt_size,tx_sensor.ResidualEnergy);
+										double alarm_time=now+tx_sensor.rcvtime+total_txtime_3+BSS.rcvtime+total_txtime_3;
 
 										BSS.rcvtime=delay.total_txtime(Pkt_size,Data_Rate,distance);
 										battery.Decrease_Rcv_Energy_BSS(BSS,BSS.rcvtime,BSS.ReceivePower);
 
 
-										channel.Communication_Trace(path,"r",ttt+BSS.rcvtime,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"Alarm",Pkt_size,BSS.ResidualEnergy);
+										trace.Communication_Trace(path,"r",alarm_time+BSS.rcvtime,"S"+tx_sensor.ID,"BSS"+BSS.id,"-----",tx_sensor.Seq_No,"Alarm",Pkt_size,BSS.ResidualEnergy);
 
 
-										BSS.BSS_Connections.Add(new WirelessSensorConnection(tx_sensor,BSS,tx_sensor.Seq_No,(ttt+BSS.rcvtime)));	
+										BSS.BSS_Connections.Add(new WirelessSensorConnection(tx_sensor,BSS,tx_sensor.Seq_No,(alarm_time+BSS.rcvtime)));	
 									}
 									// A sensor attaches to the first station, in list order, that
 									// passes the near threshold.
@@ -1906,7 +1906,7 @@ namespace network
 								// LQI flag. The loop then tries the next station.
 								tx_sensor.Slot.Clear();
 								pkt.Sequence_BSS(BSS);
-								channel.Communication_Trace(path,"d",now+tx_sensor.rcvtime,"BSS"+BSS.id,"S"+tx_sensor.ID,"LQI--",BSS.Seq_No,"NEG",negotiation_pkt,tx_sensor.ResidualEnergy);
+								trace.Communication_Trace(path,"d",now+tx_sensor.rcvtime,"BSS"+BSS.id,"S"+tx_sensor.ID,"LQI--",BSS.Seq_No,"NEG",negotiation_pkt,tx_sensor.ResidualEnergy);
 							}
 						}
 					}
@@ -1965,22 +1965,22 @@ namespace network
 									double total_txtime_2=delay.txtime(Ack_pkt,Data_Rate);
 									pkt.Sequence_BSS(BSS);
 									battery.Decrease_Tx_Energy_BSS(BSS,total_txtime,BSS.TransmitPower);
-									channel.Communication_Trace(path,"s",now,"BSS"+BSS.id,"A"+tx_anchor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,BSS.ResidualEnergy);
+									trace.Communication_Trace(path,"s",now,"BSS"+BSS.id,"A"+tx_anchor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,BSS.ResidualEnergy);
 
 									battery.Decrease_Rcv_Energy(tx_anchor,tx_anchor.rcvtime,ReceivePower);
-									channel.Communication_Trace(path,"r",now+tx_anchor.rcvtime,"BSS"+BSS.id,"A"+tx_anchor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,tx_anchor.ResidualEnergy);
+									trace.Communication_Trace(path,"r",now+tx_anchor.rcvtime,"BSS"+BSS.id,"A"+tx_anchor.ID,"-----",BSS.Seq_No,"NEG",negotiation_pkt,tx_anchor.ResidualEnergy);
 
 									pkt.Sequence_Sensor(tx_anchor);
 									battery.Decrease_Tx_Energy(tx_anchor,total_txtime_2,TransmitPower);
-									channel.Communication_Trace(path,"s",now+tx_anchor.rcvtime+total_txtime_2,"A"+tx_anchor.ID,"BSS"+BSS.id,"-----",tx_anchor.Seq_No,"ACK",Ack_pkt,tx_anchor.ResidualEnergy);
+									trace.Communication_Trace(path,"s",now+tx_anchor.rcvtime+total_txtime_2,"A"+tx_anchor.ID,"BSS"+BSS.id,"-----",tx_anchor.Seq_No,"ACK",Ack_pkt,tx_anchor.ResidualEnergy);
 
 									battery.Decrease_Rcv_Energy_BSS(BSS,BSS.rcvtime,BSS.ReceivePower);
-									channel.Communication_Trace(path,"r",now+tx_anchor.rcvtime+total_txtime_2+BSS.rcvtime,"A"+tx_anchor.ID,"BSS"+BSS.id,"-----",tx_anchor.Seq_No,"ACK",Ack_pkt,BSS.ResidualEnergy);
+									trace.Communication_Trace(path,"r",now+tx_anchor.rcvtime+total_txtime_2+BSS.rcvtime,"A"+tx_anchor.ID,"BSS"+BSS.id,"-----",tx_anchor.Seq_No,"ACK",Ack_pkt,BSS.ResidualEnergy);
 									break;
 								}
 								tx_anchor.Slot.Clear();
 								pkt.Sequence_BSS(BSS);
-								channel.Communication_Trace(path,"d",now+tx_anchor.rcvtime,"BSS"+BSS.id,"A"+tx_anchor.ID,"LQI--",BSS.Seq_No,"NEG",negotiation_pkt,tx_anchor.ResidualEnergy);
+								trace.Communication_Trace(path,"d",now+tx_anchor.rcvtime,"BSS"+BSS.id,"A"+tx_anchor.ID,"LQI--",BSS.Seq_No,"NEG",negotiation_pkt,tx_anchor.ResidualEnergy);
 							}
 						}
 					}
@@ -2000,13 +2000,13 @@ namespace network
 						{
 							if(rx_sensor.ResidualEnergy>0 && tx_sensor.ResidualEnergy>0)
 							{
-								min_slot=-1;
+								sender_slot=-1;
 								foreach(Slot s in tx_sensor.Slot)
 								{
-									// After this loop, min_slot holds the sender's last slot, or
+									// After this loop, sender_slot holds the sender's last slot, or
 									// -1 if it has none. A MAC exchange happens only when it
 									// equals now, meaning the sender won a slot this round.
-									min_slot=s.slot;
+									sender_slot=s.slot;
 								}
 								float distance=(float)Math.Sqrt(Math.Pow(tx_sensor.x-rx_sensor.x,2)+Math.Pow(tx_sensor.y-rx_sensor.y,2));
 								rx_sensor.rcvtime=delay.total_txtime(Pkt_size,Data_Rate,distance);
@@ -2043,23 +2043,23 @@ namespace network
 									// A link that clears the far threshold but fails the near
 									// threshold or the slot check is logged as a drop and still
 									// consumes a sequence number.
-									if(Pr>=thr_near && now==min_slot)
+									if(Pr>=thr_near && now==sender_slot)
 									{
 										double total_txtime=delay.txtime(Pkt_size, Data_Rate);
 										double total_rcvtime=delay.rcvtime(Pkt_size, Data_Rate);
 										pkt.Sequence_Sensor(tx_sensor);
 										battery.Decrease_Tx_Energy(tx_sensor,total_txtime,TransmitPower);
-										channel.Communication_Trace(path,"s",now+tx_sensor.rcvtime+total_txtime,"S"+tx_sensor.ID,"S"+rx_sensor.ID,"-----",tx_sensor.Seq_No,"MAC",Pkt_size,tx_sensor.ResidualEnergy);
+										trace.Communication_Trace(path,"s",now+tx_sensor.rcvtime+total_txtime,"S"+tx_sensor.ID,"S"+rx_sensor.ID,"-----",tx_sensor.Seq_No,"MAC",Pkt_size,tx_sensor.ResidualEnergy);
 								
 										battery.Decrease_Rcv_Energy(rx_sensor,total_rcvtime,ReceivePower);
-										channel.Communication_Trace(path,"r",now+tx_sensor.rcvtime+total_txtime+rx_sensor.rcvtime,"S"+tx_sensor.ID,"S"+rx_sensor.ID,"-----",tx_sensor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
+										trace.Communication_Trace(path,"r",now+tx_sensor.rcvtime+total_txtime+rx_sensor.rcvtime,"S"+tx_sensor.ID,"S"+rx_sensor.ID,"-----",tx_sensor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
 								
 										rx_sensor.sConnection.Add(new WirelessSensorConnection(tx_sensor,rx_sensor,tx_sensor.Seq_No,(now+tx_sensor.rcvtime+total_txtime+rx_sensor.rcvtime)));
 									}
 									else
 									{
 										pkt.Sequence_Sensor(tx_sensor);
-										channel.Communication_Trace(path,"d",now+rx_sensor.rcvtime,"S"+tx_sensor.ID,"S"+rx_sensor.ID,"LQI----",tx_sensor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
+										trace.Communication_Trace(path,"d",now+rx_sensor.rcvtime,"S"+tx_sensor.ID,"S"+rx_sensor.ID,"LQI----",tx_sensor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
 									}
 								}
 							}
@@ -2079,9 +2079,9 @@ namespace network
 						{
 							foreach(Slot s in tx_anchor.Slot)
 							{
-								// max_slot is the anchor's last slot, gating anchor MAC delivery
-								// the same way min_slot gates sensor delivery.
-								max_slot=s.slot;
+								// anchor_slot is the anchor's last slot, gating anchor MAC delivery
+								// the same way sender_slot gates sensor delivery.
+								anchor_slot=s.slot;
 							}
 							float distance=(float)Math.Sqrt(Math.Pow(tx_anchor.x-rx_sensor.x,2)+Math.Pow(tx_anchor.y-rx_sensor.y,2));
 							rx_sensor.rcvtime=delay.total_txtime(Pkt_size,Data_Rate,distance);
@@ -2115,16 +2115,16 @@ namespace network
 							//-----If the receiver is within the radius of the transmitter.
 							if(Pr>=thr_far)
 							{
-								if(Pr>=thr_near && now==max_slot)
+								if(Pr>=thr_near && now==anchor_slot)
 								{
 									double total_txtime=delay.txtime(Pkt_size, Data_Rate);
 									double total_rcvtime=delay.rcvtime(Pkt_size, Data_Rate);
 									pkt.Sequence_Sensor(tx_anchor);
 									battery.Decrease_Tx_Energy(tx_anchor,total_txtime,TransmitPower);
-									channel.Communication_Trace(path,"s",now+tx_anchor.rcvtime+total_txtime,"A"+tx_anchor.ID,"S"+rx_sensor.ID,"-----",tx_anchor.Seq_No,"MAC",Pkt_size,tx_anchor.ResidualEnergy);
+									trace.Communication_Trace(path,"s",now+tx_anchor.rcvtime+total_txtime,"A"+tx_anchor.ID,"S"+rx_sensor.ID,"-----",tx_anchor.Seq_No,"MAC",Pkt_size,tx_anchor.ResidualEnergy);
 									
 									battery.Decrease_Rcv_Energy(rx_sensor,total_rcvtime,ReceivePower);
-									channel.Communication_Trace(path,"r",now+tx_anchor.rcvtime+total_txtime+rx_sensor.rcvtime,"A"+tx_anchor.ID,"S"+rx_sensor.ID,"-----",tx_anchor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
+									trace.Communication_Trace(path,"r",now+tx_anchor.rcvtime+total_txtime+rx_sensor.rcvtime,"A"+tx_anchor.ID,"S"+rx_sensor.ID,"-----",tx_anchor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
 									
 									rx_sensor.aConnection.Add(new WirelessSensorConnection(tx_anchor,rx_sensor,tx_anchor.Seq_No,(now+tx_anchor.rcvtime+total_txtime+rx_sensor.rcvtime)));
 									// Records when this sensor last heard an anchor in this round.
@@ -2133,7 +2133,7 @@ namespace network
 								else
 								{
 									pkt.Sequence_Sensor(tx_anchor);
-									channel.Communication_Trace(path,"d",now+rx_sensor.rcvtime,"A"+tx_anchor.ID,"S"+rx_sensor.ID,"LQI----",tx_anchor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
+									trace.Communication_Trace(path,"d",now+rx_sensor.rcvtime,"A"+tx_anchor.ID,"S"+rx_sensor.ID,"LQI----",tx_anchor.Seq_No,"MAC",Pkt_size,rx_sensor.ResidualEnergy);
 								}
 							}
 						}
