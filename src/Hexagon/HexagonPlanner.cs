@@ -47,11 +47,11 @@ namespace Hexagon
 			Lv = Math.Round(Math.Sqrt(3.0) * n * R);
 			// Level k adds one outward step plus six sides of k steps, which is 6k + 1 segments of
 			// length R. With n = 2 and R = 10, D = (7 + 13) * 10 = 200.
-			int num = 1;
-			while (num <= n)
+			int level = 1;
+			while (level <= n)
 			{
-				D += (6 * num + 1) * R;
-				num++;
+				D += (6 * level + 1) * R;
+				level++;
 			}
 			// Run time is route length over speed, so a speed of zero gives infinity or NaN here.
 			stop = D / s;
@@ -70,23 +70,23 @@ namespace Hexagon
 				using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
 				streamWriter.WriteLine(output.Text);
 			}
-			using (FileStream stream2 = new FileStream(".\\Hexagon\\STime.txt", FileMode.Create))
+			using (FileStream stream = new FileStream(".\\Hexagon\\STime.txt", FileMode.Create))
 			{
-				using StreamWriter streamWriter2 = new StreamWriter(stream2, Encoding.UTF8);
-				streamWriter2.WriteLine(Math.Round(stop));
+				using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+				streamWriter.WriteLine(Math.Round(stop));
 			}
-			using (FileStream stream3 = new FileStream(".\\Hexagon\\Speed.txt", FileMode.Create))
+			using (FileStream stream = new FileStream(".\\Hexagon\\Speed.txt", FileMode.Create))
 			{
-				using StreamWriter streamWriter3 = new StreamWriter(stream3, Encoding.UTF8);
-				streamWriter3.WriteLine(aspeed);
+				using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+				streamWriter.WriteLine(aspeed);
 			}
 			// This first row (time 0, start point) goes in with FileMode.Create, truncating the
 			// file. The recursive call appends to it afterwards, so this write must come first.
 			draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-			using (FileStream stream4 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Create))
+			using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Create))
 			{
-				using StreamWriter streamWriter4 = new StreamWriter(stream4, Encoding.UTF8);
-				streamWriter4.WriteLine(draw);
+				using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+				streamWriter.WriteLine(draw);
 			}
 			op = Math.Round(x) + ", " + Math.Round(y) + "\n";
 			progress.Maximum = n;
@@ -96,17 +96,17 @@ namespace Hexagon
 			// from where the previous level stopped.
 			hexagon_level(n, ref x, ref y, R, s, ref t, ref ns2, ref op, ref draw, nn);
 			progress.Value = n;
-			using (FileStream stream5 = new FileStream(".\\Hexagon\\Hexagon.txt", FileMode.Create))
+			using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon.txt", FileMode.Create))
 			{
-				using StreamWriter streamWriter5 = new StreamWriter(stream5, Encoding.UTF8);
-				streamWriter5.WriteLine(ns2);
+				using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+				streamWriter.WriteLine(ns2);
 			}
-			using FileStream stream6 = new FileStream(".\\Hexagon\\Hexagon.xls", FileMode.Create);
-			using StreamWriter streamWriter6 = new StreamWriter(stream6, Encoding.UTF8);
+			using FileStream xlsStream = new FileStream(".\\Hexagon\\Hexagon.xls", FileMode.Create);
+			using StreamWriter xlsWriter = new StreamWriter(xlsStream, Encoding.UTF8);
 			// The header row is followed by the start point and then every waypoint, one "x, y"
 			// pair per line.
-			streamWriter6.WriteLine("X,Hexagon");
-			streamWriter6.WriteLine(op);
+			xlsWriter.WriteLine("X,Hexagon");
+			xlsWriter.WriteLine(op);
 		}
 
 		/// <summary>
@@ -146,79 +146,79 @@ namespace Hexagon
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-				using (FileStream stream2 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
+				using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
 				{
-					using StreamWriter streamWriter2 = new StreamWriter(stream2, Encoding.UTF8);
-					streamWriter2.WriteLine(draw);
+					using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+					streamWriter.WriteLine(draw);
 				}
 				t += R / s;
 			}
-			for (int j = 1; j <= n; j++)
+			for (int i = 1; i <= n; i++)
 			{
 				x += R / 2.0;
 				y -= Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-				using (FileStream stream3 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
+				using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
 				{
-					using StreamWriter streamWriter3 = new StreamWriter(stream3, Encoding.UTF8);
-					streamWriter3.WriteLine(draw);
+					using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+					streamWriter.WriteLine(draw);
 				}
 				t += R / s;
 			}
-			for (int k = 1; k <= n; k++)
+			for (int i = 1; i <= n; i++)
 			{
 				x -= R / 2.0;
 				y -= Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-				using (FileStream stream4 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
+				using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
 				{
-					using StreamWriter streamWriter4 = new StreamWriter(stream4, Encoding.UTF8);
-					streamWriter4.WriteLine(draw);
+					using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+					streamWriter.WriteLine(draw);
 				}
 				t += R / s;
 			}
-			for (int l = 1; l <= n; l++)
+			for (int i = 1; i <= n; i++)
 			{
 				x -= R;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-				using (FileStream stream5 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
+				using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
 				{
-					using StreamWriter streamWriter5 = new StreamWriter(stream5, Encoding.UTF8);
-					streamWriter5.WriteLine(draw);
+					using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+					streamWriter.WriteLine(draw);
 				}
 				t += R / s;
 			}
-			for (int m = 1; m <= n; m++)
+			for (int i = 1; i <= n; i++)
 			{
 				x -= R / 2.0;
 				y += Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-				using (FileStream stream6 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
+				using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
 				{
-					using StreamWriter streamWriter6 = new StreamWriter(stream6, Encoding.UTF8);
-					streamWriter6.WriteLine(draw);
+					using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+					streamWriter.WriteLine(draw);
 				}
 				t += R / s;
 			}
-			for (int num = 1; num <= n; num++)
+			for (int i = 1; i <= n; i++)
 			{
 				x += R / 2.0;
 				y += Math.Sqrt(3.0) * R / 2.0;
 				ns2 = ns2 + "$ns_ at " + t + " \"$node_(" + (nn - 1) + ") setdest " + x + " " + y + " " + s + ".0\"\n";
 				op = op + Math.Round(x) + ", " + Math.Round(y) + "\n";
 				draw = Math.Round(t) + " " + Math.Round(x) + " " + Math.Round(y);
-				using (FileStream stream7 = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
+				using (FileStream stream = new FileStream(".\\Hexagon\\Hexagon_Draw.txt", FileMode.Append))
 				{
-					using StreamWriter streamWriter7 = new StreamWriter(stream7, Encoding.UTF8);
-					streamWriter7.WriteLine(draw);
+					using StreamWriter streamWriter = new StreamWriter(stream, Encoding.UTF8);
+					streamWriter.WriteLine(draw);
 				}
 				t += R / s;
 			}
